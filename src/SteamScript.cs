@@ -1,0 +1,18 @@
+using UnityEngine;
+using Steamworks;
+
+public class SteamScript : MonoBehaviour
+{
+    private void Start()
+    {
+        // SteamFriends calls are only made once the Steam API has started.
+        if (SteamManager.Initialized)
+        {
+            string name = SteamFriends.GetPersonaName();
+            Debug.Log(name);
+        }
+    }
+
+
+
+}
