@@ -1,0 +1,2 @@
+public class CameraFade2 : CameraFade<CameraFade2> {
+}

@@ -1,0 +1,2 @@
+public class CameraFade3 : CameraFade<CameraFade3> {
+}

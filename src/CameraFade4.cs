@@ -1,0 +1,2 @@
+public class CameraFade4 : CameraFade<CameraFade4> {
+}

@@ -1,0 +1,52 @@
+// Stand-in for the A* Pathfinding Project 3.x: the AIPath mover and AstarPath that the scripts call,
+// and the type names that src/Pathfinding and src/AstarEnums.cs refer to. There is no graph: the
+// way to the target is always the straight line on the horizontal plane.
+using UnityEngine;
+
+public class AIPath : MonoBehaviour {
+	public Transform target;
+	public bool canSearch = true;
+	public bool canMove = true;
+	public float speed = 3;
+	public float endReachedDistance = 0.2f;
+	public float pickNextWaypointDist = 2;
+
+	public bool TargetReached {
+		get { return target != null && Flat ().magnitude <= endReachedDistance; }
+	}
+
+	// The path is the straight line to target, read afresh each Update: nothing to search.
+	public void SearchPath () {
+	}
+
+	public void Update () {
+		if (!canMove || target == null || TargetReached) return;
+		Vector3 d = Flat ();
+		transform.rotation = Quaternion.LookRotation (d);
+		transform.position += d.normalized * Mathf.Min (speed * Time.deltaTime, d.magnitude);
+	}
+
+	Vector3 Flat () {
+		Vector3 d = target.position - transform.position;
+		d.y = 0;
+		return d;
+	}
+}
+
+public class AstarPath {
+	public static readonly AstarPath active = new AstarPath ();
+
+	// No graph to rebuild.
+	public void Scan () {
+	}
+}
+
+namespace Pathfinding {
+	public class GraphNode {}
+	public struct Int3 {}
+	public class Path {}
+	public class NavGraph {}
+	public struct Progress {}
+	public class GraphUpdateObject {}
+	public struct GraphHitInfo {}
+}
