@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// A full-screen overlay of one colour drawn over everything. Each class deriving from this
 /// (CameraFade, CameraFade2, CameraFade3, CameraFade4) has its own overlay, so four fades can run
-/// at once. The overlay is made on the first call and kept across scene loads, since callbacks
-/// that load scenes hang on it.
+/// at once. The overlay is made on the first call in a scene and goes with the scene, so a screen
+/// left covered by a fade out is clear again in the next scene.
 /// </summary>
 public class CameraFade<T> : MonoBehaviour where T : CameraFade<T> {
 	protected static T overlay;
@@ -25,7 +25,6 @@ public class CameraFade<T> : MonoBehaviour where T : CameraFade<T> {
 	public static void StartAlphaFade(Color colour, bool isFadeIn, float duration, float delay, System.Action onComplete = null) {
 		if (overlay == null) {
 			GameObject fadeObject = new GameObject(typeof(T).Name);
-			DontDestroyOnLoad(fadeObject);
 			overlay = fadeObject.AddComponent<T>();
 		}
 		overlay.fadeColour = colour;

@@ -9,11 +9,11 @@ using System.Linq;
 namespace UnityEngine {
 	public static class Time {
 		public static float timeScale = 1;
-		public static float time { get { return Host.frame * Host.FrameTime; } }
+		public static float time { get { return (float)Host.clock; } }
 		public static float deltaTime { get { return Host.FrameTime * timeScale; } }
 		public static float fixedDeltaTime { get { return Host.FrameTime; } }
-		public static float timeSinceLevelLoad { get { return (Host.frame - Host.levelLoadFrame) * Host.FrameTime; } }
-		public static float realtimeSinceStartup { get { return time; } }
+		public static float timeSinceLevelLoad { get { return (float)(Host.clock - Host.levelLoadClock); } }
+		public static float realtimeSinceStartup { get { return Host.frame * Host.FrameTime; } }
 		public static int frameCount { get { return Host.frame; } }
 	}
 

@@ -15,7 +15,8 @@ namespace UnityEngine {
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static int building;
 		static readonly List<Component> unawoken = new List<Component>();
-		internal static int frame, levelLoadFrame, pendingLevel = -1;
+		internal static int frame, pendingLevel = -1;
+		internal static double clock, levelLoadClock;
 		internal static AsyncOperation pendingAsync;
 		public static readonly List<KeyValuePair<string, Action>> Scenes = new List<KeyValuePair<string, Action>>();
 
@@ -33,7 +34,7 @@ namespace UnityEngine {
 		/// <summary>Empties the world: no objects, time 0, no input, PlayerPrefs read again from their file, the nine scene names of the build with nothing in them.</summary>
 		public static void Reset() {
 			objects.Clear(); doomed.Clear(); unawoken.Clear(); Drawn.Clear(); Log.Clear(); Sounds.Clear(); Animations.Clear();
-			frame = levelLoadFrame = 0; pendingLevel = -1; pendingAsync = null; building = 0; QuitRequested = false;
+			frame = 0; clock = levelLoadClock = 0; pendingLevel = -1; pendingAsync = null; building = 0; QuitRequested = false;
 			Time.timeScale = 1;
 			Input.Clear();
 			Physics.Clear();
@@ -53,7 +54,7 @@ namespace UnityEngine {
 			foreach (GameObject g in objects.Where(g => g.transform.parent == null && !g.root().keep).ToList()) DestroyNow(g);
 			Application.loadedLevel = index;
 			Application.loadedLevelName = Scenes[index].Key;
-			levelLoadFrame = frame;
+			levelLoadClock = clock;
 			Print("[scene] loaded " + index + " " + Scenes[index].Key);
 			Build(Scenes[index].Value);
 			foreach (GameObject g in Live().ToList()) Send(g, "OnLevelWasLoaded", index);
@@ -100,6 +101,7 @@ namespace UnityEngine {
 			Drawn = GUI.End();
 			Flush();
 			frame++;
+			clock += Time.deltaTime;
 			Input.EndFrame();
 			if (pendingAsync != null && pendingAsync.allowSceneActivation) { pendingLevel = pendingAsync.level; pendingAsync.isDone = true; pendingAsync = null; }
 			if (pendingLevel >= 0) { int l = pendingLevel; pendingLevel = -1; Load(l); }
