@@ -75,11 +75,15 @@ public class Blade : MonoBehaviour {
 			}
 			else
 			{
-				// The drop needs the timer at exactly 0. Otherwise nothing plays, but
-				// bladeInprogress stays true until ResetBlade runs.
+				// The drop needs the timer at exactly 0. Otherwise nothing plays, so
+				// bladeInprogress is released here (ResetBlade only runs from the clips).
 				if(Camera.main.transform.GetComponentInParent<Interactions>().doorBladeTimer == 0)
 				{
 					DropBlade();
+				}
+				else
+				{
+					Camera.main.transform.GetComponentInParent<Interactions>().bladeInprogress = false;
 				}
 			}
 		}

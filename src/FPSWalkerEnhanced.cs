@@ -290,7 +290,7 @@ public class FPSWalkerEnhanced : MonoBehaviour {
             if (!toggleRun && allowRun && transform.name != "ThePlayer02" && Application.loadedLevelName != "Continue") {
                 speed = (Input.GetButton("Run") && Input.GetAxis("Vertical") > 0.0f && noStamina == false && inWater == false)? runSpeed : walkSpeed;
                 Camera.main.GetComponent<Animation>() ["player-walk"].speed = (Input.GetButton("Run") && Input.GetAxis("Vertical") > 0.0f && noStamina == false && inWater == false)? 1.5f : 1.0f;
-                GetComponent<AudioSource>().pitch = (Input.GetButton("Run") && Input.GetAxis("Vertical") > 0.0f && noStamina == false)? 2.0f : 1.2f;
+                GetComponent<AudioSource>().pitch = (Input.GetButton("Run") && Input.GetAxis("Vertical") > 0.0f && noStamina == false && inWater == false)? 2.0f : 1.2f;
                 // Running drains 8 per second only while actually moving faster than 1 unit per
                 // second; in every other case, including while exhausted, stamina refills at 5 per
                 // second.

@@ -163,9 +163,9 @@ public class GirlAI : MonoBehaviour {
 	//If girl touches player attack
 	void OnControllerColliderHit (ControllerColliderHit hit) {
 		
-		// Touch damage needs the attack state and the end of the scare delay, so a bump during the
-		// delay does no harm.
-		if (hit.collider.name == "ThePlayer" && girlVisible && delayTimer <= 0.0f && girlAction == 3 ){
+		// Touch damage needs the attack state during the scare delay: once the delay ends, Update
+		// hides her.
+		if (hit.collider.name == "ThePlayer" && girlVisible && delayTimer > 0.0f && girlAction == 3 ){
 			
 			Camera.main.transform.GetComponentInParent<Health>().Attack(hitDamage);
 			

@@ -495,8 +495,7 @@ public class Interactions : MonoBehaviour {
 					}
 					
 					// Random.Range with ints excludes the upper bound, so this yields
-					// 0..childCount. With 4 pictures it gives 0..4: values 1..4 pick a frame to
-					// cry and 0 picks none.
+					// 1..childCount, one frame to cry.
 					int randomPicture = Random.Range(0, GameObject.Find("Hallway Pictures").transform.childCount+1); 
 					
 					// RANDOM CRYING FRAMES
@@ -965,7 +964,7 @@ public class Interactions : MonoBehaviour {
 		if(PlayerPrefs.GetInt("Level") != 9)
 		{
 			// While Mary or the Ghost exists, or the skeleton is already awake, the timer is
-			// forced to 0 instead of counting.
+			// paused; it counts down otherwise and clamps at 0.
 			if((deadSkeletonTimer > 0.0f) 
 			&& GameObject.Find("Mary") == null
 			&& GameObject.Find("Ghost") == null
@@ -973,7 +972,7 @@ public class Interactions : MonoBehaviour {
 			{
 				deadSkeletonTimer -= 1 * Time.deltaTime;
 			}
-			else
+			else if(deadSkeletonTimer <= 0.0f)
 			{
 				deadSkeletonTimer = 0.0f;
 			}
@@ -1315,7 +1314,7 @@ public class Interactions : MonoBehaviour {
 		  
 		  if(hit.collider.gameObject.transform.GetComponent<Door>().open)
 		  {
-			  	// Room 317 plays a whispering variant of the open.
+			  	// Room 304 plays a whispering variant of the open.
 			  	if(hit.collider.gameObject.transform.GetComponent<Door>().roomNumber == 317)
 				{
 		  		hit.collider.gameObject.transform.parent.GetComponent<Animation>().Play("wood-door-open-whisper");

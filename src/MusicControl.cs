@@ -77,7 +77,7 @@ public class MusicControl : MonoBehaviour
         {
             if (Application.loadedLevelName == "Dungeon")
             {
-                transform.GetComponent<AudioSource>().clip = level06Ambience;
+                transform.GetComponent<AudioSource>().clip = level07Ambience;
                 transform.GetComponent<AudioSource>().Stop();
             }
         }

@@ -171,8 +171,7 @@ public class RandomScare : MonoBehaviour {
             }
             if (PlayerPrefs.GetInt("Level") == 6)
             {
-                // Random.Range(0, 12) gives 0 to 11. Every value without a matching case starts
-                // nothing for this level.
+                // Random.Range(0, 12) gives 0 to 11, each with a case, as on level 7.
                 randomScareChoice = Random.Range(0, 12);
                 switch (randomScareChoice)
                 {
@@ -181,6 +180,8 @@ public class RandomScare : MonoBehaviour {
                     case 1: StartCoroutine(Whispers());
                             break;
                     case 2: StartCoroutine(Burning());
+                            break;
+                    case 3: StartCoroutine(Teleport());
                             break;
                     case 4: StartCoroutine(Flashes());
                             break;

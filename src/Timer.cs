@@ -159,7 +159,7 @@ public class Timer : MonoBehaviour {
 										new Vector3(GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.position.x,
 										0,
 										GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.position.z),
-										Quaternion.Euler(0, GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.rotation.y, 0)) as GameObject; 												
+										Quaternion.Euler(0, GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.eulerAngles.y, 0)) as GameObject; 												
  									TempInstance.name = "Dead Skeleton";
 									TempInstance.transform.parent = GameObject.Find("Spawner").transform;
 									TempInstance.GetComponent<DeadSkeletonAI>().forceAwake = true;
@@ -209,7 +209,7 @@ public class Timer : MonoBehaviour {
 										new Vector3(GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.position.x,
 										0,
 										GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.position.z),
-										Quaternion.Euler(0, GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.rotation.y, 0)) as GameObject; 												
+										Quaternion.Euler(0, GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.eulerAngles.y, 0)) as GameObject; 												
  									TempInstance.name = "Dead Skeleton";
 									TempInstance.transform.parent = GameObject.Find("Spawner").transform;																
 									if(!boss10 && Inventory.skulls >= 10) {
@@ -266,7 +266,7 @@ public class Timer : MonoBehaviour {
 										new Vector3(GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.position.x,
 										0,
 										GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.position.z),
-										Quaternion.Euler(0, GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.rotation.y, 0)) as GameObject; 												
+										Quaternion.Euler(0, GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.eulerAngles.y, 0)) as GameObject; 												
  									TempInstance.name = "Dead Skeleton";
 									TempInstance.transform.parent = GameObject.Find("Spawner").transform;																
 									if(!boss30 && Inventory.skulls >= 30) {
@@ -317,7 +317,7 @@ public class Timer : MonoBehaviour {
 										new Vector3(GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.position.x,
 										0,
 										GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.position.z),
-										Quaternion.Euler(0, GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.rotation.y, 0)) as GameObject; 												
+										Quaternion.Euler(0, GameObject.Find("Spawner").GetComponent<Spawner>().deadSkeletonSpawnPoints[randomDeadSkeletonSpawn].transform.eulerAngles.y, 0)) as GameObject; 												
  									TempInstance.name = "Dead Skeleton";
 									TempInstance.transform.parent = GameObject.Find("Spawner").transform;																
 									if(!boss50 ) {

@@ -19,11 +19,17 @@ public class AIPath : MonoBehaviour {
 	public void SearchPath () {
 	}
 
+	// As the package does, the step goes through the object's CharacterController when it has one
+	// (SimpleMove: stopped by solid colliders, sends OnControllerColliderHit; a disabled controller
+	// does not move), else the transform is moved.
 	public void Update () {
 		if (!canMove || target == null || TargetReached) return;
 		Vector3 d = Flat ();
 		transform.rotation = Quaternion.LookRotation (d);
-		transform.position += d.normalized * Mathf.Min (speed * Time.deltaTime, d.magnitude);
+		Vector3 v = d.normalized * (Time.deltaTime > 0 ? Mathf.Min (speed, d.magnitude / Time.deltaTime) : speed);
+		CharacterController controller = GetComponent<CharacterController> ();
+		if (controller != null) controller.SimpleMove (v);
+		else transform.position += v * Time.deltaTime;
 	}
 
 	Vector3 Flat () {

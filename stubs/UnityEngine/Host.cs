@@ -33,6 +33,8 @@ namespace UnityEngine {
 
 		/// <summary>Empties the world: no objects, time 0, no input, PlayerPrefs read again from their file, the nine scene names of the build with nothing in them.</summary>
 		public static void Reset() {
+			// The old world's objects are gone: references kept in static fields compare equal to null.
+			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear(); doomed.Clear(); unawoken.Clear(); Drawn.Clear(); Log.Clear(); Sounds.Clear(); Animations.Clear();
 			frame = 0; clock = levelLoadClock = 0; pendingLevel = -1; pendingAsync = null; building = 0; QuitRequested = false;
 			Time.timeScale = 1;
@@ -83,8 +85,8 @@ namespace UnityEngine {
 
 		static void Frame() {
 			Starts();
-			Each("FixedUpdate");
-			Physics.Simulate();
+			// As in Unity, a paused game (timeScale 0) runs no FixedUpdate and no physics step.
+			if (Time.timeScale > 0) { Each("FixedUpdate"); Physics.Simulate(); }
 			Flush();
 			Starts();
 			Each("Update");
@@ -97,7 +99,7 @@ namespace UnityEngine {
 			Flush();
 			var drawn = new List<string>();
 			GUI.Begin(drawn);
-			foreach (MonoBehaviour b in Behaviours(true)) { GUI.depth = 0; Call(b, "OnGUI"); }
+			foreach (MonoBehaviour b in Behaviours(true)) { GUI.depth = 0; GUI.color = Color.white; Call(b, "OnGUI"); }
 			Drawn = GUI.End();
 			Flush();
 			frame++;

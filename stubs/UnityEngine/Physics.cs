@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: plain physics. Every collider is a box (a BoxCollider's center and
 // size, others the box of their bounds); rays hit the nearest enabled collider on the mask; triggers
-// send Enter/Stay/Exit against CharacterControllers and Rigidbodies; CharacterController.Move is
+// send Enter/Stay/Exit against CharacterControllers and Rigidbodies (a trigger with a Rigidbody also against still colliders); CharacterController.Move is
 // stopped by solid colliders; a Rigidbody falls with gravity until a solid collider holds it.
 using System;
 using System.Collections.Generic;
@@ -194,7 +194,7 @@ namespace UnityEngine {
 			}
 			var movers = All().Where(c => c is CharacterController || c.attachedRigidbody != null).ToList();
 			var now = new HashSet<KeyValuePair<Collider, Collider>>();
-			foreach (Collider t in All().Where(c => c.isTrigger)) foreach (Collider m in movers)
+			foreach (Collider t in All().Where(c => c.isTrigger)) foreach (Collider m in t.attachedRigidbody == null ? movers : movers.Concat(All().Where(c => !c.isTrigger && !movers.Contains(c))))
 				if (m != t && m.gameObject != t.gameObject && Overlap(t.bounds, m.bounds)) now.Add(new KeyValuePair<Collider, Collider>(t, m));
 			foreach (var p in touching.Where(p => !now.Contains(p)).ToList()) Pair(p, "OnTriggerExit");
 			foreach (var p in now) Pair(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");

@@ -136,9 +136,12 @@ namespace UnityEngine {
 		public Color startColor = Color.white;
 		public float emissionRate = 10;
 		public bool enableEmission = true, loop = true;
+		/// <summary>A system that does not loop stops once its duration (with its particles' life) has passed, as in Unity.</summary>
+		public float duration = 5;
 		bool playing;
-		public bool isPlaying { get { return playing && gameObject.activeInHierarchy; } }
-		public void Play() { playing = true; }
+		int start;
+		public bool isPlaying { get { return playing && gameObject.activeInHierarchy && (loop || (Host.frame - start) * Host.FrameTime < duration); } }
+		public void Play() { if (!isPlaying) start = Host.frame; playing = true; }
 		public void Stop() { playing = false; }
 		public void Clear() { }
 	}
@@ -206,7 +209,8 @@ namespace UnityEngine {
 				foreach (AnimationEvent e in s.clip.events.Where(e => e.time > lo && e.time <= hi || e.time == 0 && from == lo && lo == 0 && s.speed > 0).ToList())
 					if (!Host.Send(gameObject, e.functionName, e.parameter)) Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver!");
 				bool loop = (s.wrapMode == WrapMode.Loop || wrapMode == WrapMode.Loop && s.wrapMode == WrapMode.Default);
-				if (s.time >= s.length || s.time < 0) { if (loop) s.time = s.speed > 0 ? s.time - s.length : s.time + s.length; else s.playing = false; }
+				bool clamp = (s.wrapMode == WrapMode.ClampForever || wrapMode == WrapMode.ClampForever && s.wrapMode == WrapMode.Default);
+				if (s.time >= s.length || s.time < 0) { if (loop) s.time = s.speed > 0 ? s.time - s.length : s.time + s.length; else if (clamp) s.time = Mathf.Clamp(s.time, 0, s.length); else s.playing = false; }
 			}
 		}
 	}

@@ -66,11 +66,13 @@ public static class Rig {
 		cam.AddComponent<SmoothMouseLook>();
 		cam.AddComponent<Shake>().camTransform = cam.transform;
 		cam.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
+		cam.AddComponent<UnityStandardAssets.ImageEffects.Grayscale>().enabled = false;
 		Child(cam, "Candle", typeof(AudioSource), typeof(Light)).AddComponent<Candle>();
 		Child(cam, "Flash", typeof(Light)).AddComponent<CameraFlash>();
 		Child(cam, "Light", typeof(Light));
 		Camera = cam.transform;
 		health.heartRate = Child(player, "Heart Rate", typeof(AudioSource));
+		health.painSounds = new[] { Clip("pain") };
 		return player;
 	}
 
