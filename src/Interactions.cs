@@ -496,7 +496,7 @@ public class Interactions : MonoBehaviour {
 					
 					// Random.Range with ints excludes the upper bound, so this yields
 					// 1..childCount, one frame to cry.
-					int randomPicture = Random.Range(0, GameObject.Find("Hallway Pictures").transform.childCount+1); 
+					int randomPicture = Random.Range(1, GameObject.Find("Hallway Pictures").transform.childCount+1); 
 					
 					// RANDOM CRYING FRAMES
 					      foreach (Transform child in GameObject.Find("Hallway Pictures").transform)
@@ -1315,7 +1315,7 @@ public class Interactions : MonoBehaviour {
 		  if(hit.collider.gameObject.transform.GetComponent<Door>().open)
 		  {
 			  	// Room 304 plays a whispering variant of the open.
-			  	if(hit.collider.gameObject.transform.GetComponent<Door>().roomNumber == 317)
+			  	if(hit.collider.gameObject.transform.GetComponent<Door>().roomNumber == 304)
 				{
 		  		hit.collider.gameObject.transform.parent.GetComponent<Animation>().Play("wood-door-open-whisper");
 		  		hit.collider.gameObject.transform.GetComponent<Door>().WoodDoorOpenWhisper();

@@ -465,13 +465,13 @@ public class Spawner : MonoBehaviour {
             marySpawnTimer = 0.0f;
 
             // Looks for the closest point that is still more than 15 units from the player. The
-            // search starts from point 0, which is kept if no other point beats it, even when it
-            // is within 15 units.
+            // search starts from point 0, which any point past 15 units replaces while point 0 is
+            // within 15; it is kept only when no point lies further out.
             marySpawnNearest = marySpawnPoints[0].gameObject;
 
             foreach(GameObject marySpawnTemp in marySpawnPoints){
 
-                if(Vector3.Distance(marySpawnTemp.transform.position, Camera.main.transform.parent.transform.position) < Vector3.Distance(marySpawnNearest.transform.position, Camera.main.transform.parent.transform.position) && Vector3.Distance(marySpawnTemp.transform.position, Camera.main.transform.parent.transform.position) > 15){
+                if((Vector3.Distance(marySpawnTemp.transform.position, Camera.main.transform.parent.transform.position) < Vector3.Distance(marySpawnNearest.transform.position, Camera.main.transform.parent.transform.position) || Vector3.Distance(marySpawnNearest.transform.position, Camera.main.transform.parent.transform.position) <= 15) && Vector3.Distance(marySpawnTemp.transform.position, Camera.main.transform.parent.transform.position) > 15){
 
                     marySpawnNearest = marySpawnTemp;
 

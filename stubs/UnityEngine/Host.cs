@@ -273,6 +273,7 @@ namespace UnityEngine {
 			return g;
 		}
 		static void CopyFields(object from, object to, Dictionary<object, object> map) {
+			if (from is Behaviour) ((Behaviour)to).enabled = ((Behaviour)from).enabled;
 			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					f.SetValue(to, Remap(f.GetValue(from), map));
@@ -292,6 +293,7 @@ namespace UnityEngine {
 			}
 			if (v is Material) return new Material((Material)v);
 			if (v is GUIStyle) return new GUIStyle((GUIStyle)v);
+			if (v is AnimationState) return ((AnimationState)v).Copy(); // each copy plays its own clips
 			return v;
 		}
 

@@ -166,6 +166,7 @@ namespace UnityEngine {
 		public bool enabled { get { return playing; } set { playing = value; } }
 		public float length { get { return clip.length; } }
 		public float normalizedTime { get { return time / clip.length; } set { time = value * clip.length; } }
+		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
 	/// <summary>Plays clips that the host added by name: each runs its length and calls its events' methods on the object at their times.</summary>
 	public class Animation : Behaviour, System.Collections.IEnumerable {
@@ -175,7 +176,7 @@ namespace UnityEngine {
 		readonly List<AnimationState> states = new List<AnimationState>();
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 		public System.Collections.IEnumerator GetEnumerator() { return states.GetEnumerator(); }
-		public void AddClip(AnimationClip c, string name) { states.RemoveAll(s => s.name == name); states.Add(new AnimationState { clip = c, name = name, wrapMode = c.wrapMode }); if (clip == null) clip = c; }
+		public void AddClip(AnimationClip c, string name) { states.RemoveAll(s => s.name == name); states.Add(new AnimationState { clip = c, name = name, wrapMode = c.wrapMode }); }
 		/// <summary>Host: adds a clip of the given length with events ("time:Method").</summary>
 		public AnimationClip AddClip(string name, float length, params string[] events) {
 			AnimationClip c = new AnimationClip { name = name, length = length };
@@ -208,9 +209,8 @@ namespace UnityEngine {
 				float lo = Mathf.Min(from, s.time), hi = Mathf.Max(from, s.time);
 				foreach (AnimationEvent e in s.clip.events.Where(e => e.time > lo && e.time <= hi || e.time == 0 && from == lo && lo == 0 && s.speed > 0).ToList())
 					if (!Host.Send(gameObject, e.functionName, e.parameter)) Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver!");
-				bool loop = (s.wrapMode == WrapMode.Loop || wrapMode == WrapMode.Loop && s.wrapMode == WrapMode.Default);
-				bool clamp = (s.wrapMode == WrapMode.ClampForever || wrapMode == WrapMode.ClampForever && s.wrapMode == WrapMode.Default);
-				if (s.time >= s.length || s.time < 0) { if (loop) s.time = s.speed > 0 ? s.time - s.length : s.time + s.length; else if (clamp) s.time = Mathf.Clamp(s.time, 0, s.length); else s.playing = false; }
+				WrapMode w = s.wrapMode != WrapMode.Default ? s.wrapMode : s.clip.wrapMode != WrapMode.Default ? s.clip.wrapMode : wrapMode;
+				if (s.time >= s.length || s.time < 0) { if (w == WrapMode.Loop) s.time = s.speed > 0 ? s.time - s.length : s.time + s.length; else if (w == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0, s.length); else s.playing = false; }
 			}
 		}
 	}

@@ -14,7 +14,8 @@ public class EffectsTests : World {
 		l.GetComponent<AudioSource>().clip = AudioClip.Create("spark", 2000, 1, 1000, false);
 		Child(l, "Sparks", typeof(ParticleSystem));
 		Animation an = Child(l, "Pivot", typeof(Animation)).GetComponent<Animation>();
-		an.AddClip("lamp-swing", 2).wrapMode = WrapMode.Loop;
+		an.clip = an.AddClip("lamp-swing", 2);
+		an.clip.wrapMode = WrapMode.Loop;
 		an.AddClip("lamp-swing-fast", 1).wrapMode = WrapMode.Loop;
 		ceiling.transform.position = at;
 		HallwayLamp h = l.AddComponent<HallwayLamp>();
@@ -95,7 +96,7 @@ public class EffectsTests : World {
 			ball = new GameObject("Beachball", typeof(AudioSource), typeof(Animation));
 			ball.GetComponent<AudioSource>().clip = AudioClip.Create("bounce", 500, 1, 1000, false);
 			ball.AddComponent<BeachballBounce>().girlGiggle = AudioClip.Create("giggle", 500, 1, 1000, false);
-			ball.GetComponent<Animation>().AddClip("ball", 2, "0.5:Bounce", "1:elevatorBounceShock", "1.5:elevatorBounce");
+			ball.GetComponent<Animation>().clip = ball.GetComponent<Animation>().AddClip("ball", 2, "0.5:Bounce", "1:elevatorBounceShock", "1.5:elevatorBounce");
 			merged = new GameObject("Merged");
 			merged.AddComponent<MeshMerger>();
 			for (int k = 0; k < 2; k++) {

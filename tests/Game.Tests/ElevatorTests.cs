@@ -2,99 +2,157 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Random = UnityEngine.Random;
-
-/// <summary>The Dungeon's lifts as the scene holds them: the car ("Elevator") and the pieces around it that the scripts look up.</summary>
-public static class Lift {
-	static AudioClip Clip(string name, float length = 1) { return AudioClip.Create(name, (int)(length * 1000), 1, 1000, false); }
-
-	/// <summary>A lift whose car stands at the given height, its floor and its trigger (ElevatorTrigger) inside.</summary>
-	public static Elevator Make(string name, Vector3 at, float carY, bool entrance, bool exit) {
-		Transform root = Dungeon.Make(name, null, at).transform;
-		GameObject car = Dungeon.Make("Elevator", root, new Vector3(at.x, carY, at.z), typeof(AudioSource), typeof(ParticleSystem));
-		car.GetComponent<AudioSource>().clip = Clip("elevator-hum", 5);
-		Dungeon.Make("Car Floor", car.transform, new Vector3(at.x, carY - 0.5f, at.z), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(2, 1, 2);
-		GameObject trigger = Dungeon.Make("Elevator Trigger", car.transform, new Vector3(at.x, carY + 1, at.z), typeof(BoxCollider), typeof(ElevatorTrigger));
-		trigger.GetComponent<BoxCollider>().isTrigger = true;
-		trigger.GetComponent<BoxCollider>().size = new Vector3(1.8f, 2, 1.8f);
-		Dungeon.Make("Elevator Base Trigger", car.transform, car.transform.position, typeof(BoxCollider)).GetComponent<BoxCollider>().isTrigger = true;
-		Dungeon.Path(root, "ShadowCorpseIdle/Corpse");
-		Dungeon.Path(root, "Fall Trigger", typeof(BoxCollider)).GetComponent<BoxCollider>().isTrigger = true;
-		Dungeon.Path(root, "Bottom/Sides Smoke", typeof(ParticleSystem));
-		Elevator e = car.AddComponent<Elevator>();
-		e.elevatorEntrance = entrance; e.elevatorExit = exit;
-		e.doorOpen = Clip("door-open"); e.doorClose = Clip("door-close"); e.suddenStop = Clip("sudden-stop");
-		return e;
-	}
-	/// <summary>What the arrival ride's random stops use: body bags in the shaft (seen from a car stopped at 4), the tunnel whisper, Mary crawling.</summary>
-	public static void Scares(Elevator e) {
-		Transform root = e.transform.parent;
-		e.metalStress = Clip("metal-stress"); e.elevatorTwang = Clip("twang"); e.drop = Clip("drop"); e.dropCrash = Clip("crash");
-		foreach (string bag in new[] { "BodyBag01", "BodyBag02" }) {
-			Transform b = Dungeon.Make(bag, root, root.position + new Vector3(bag == "BodyBag01" ? -0.5f : 0.5f, 6, 3)).transform;
-			Dungeon.Path(b, "Mesh", typeof(MeshRenderer)).GetComponent<Renderer>().enabled = false;
-			GameObject chain = Dungeon.Path(b, "Chain", typeof(MeshRenderer), typeof(AudioSource));
-			chain.GetComponent<Renderer>().enabled = false; chain.GetComponent<AudioSource>().clip = Clip("chain");
-			if (bag == "BodyBag01") {
-				Dungeon.Path(b, "Point light", typeof(Light)).GetComponent<Light>().enabled = false;
-				GameObject mary = Dungeon.Path(b, "MaryElevatorTrigger", typeof(MeshRenderer));
-				mary.GetComponent<Renderer>().enabled = false;
-				mary.AddComponent<MaryElevatorTrigger>().shockSound = Clip("shock");
-			}
-			foreach (Transform c in b) c.gameObject.SetActive(false);
-		}
-		Dungeon.Make("Look Trigger", root, root.position + new Vector3(0, 6, 3), typeof(MeshRenderer), typeof(ElevatorLookTrigger));
-		Dungeon.Path(root, "Top/Sides Tunnels/Side05", typeof(AudioSource)).GetComponent<AudioSource>().clip = Clip("whisper");
-		Dungeon.Path(root, "Top/Sides Tunnels/MaryCrawlScare", typeof(Animation)).GetComponent<Animation>().AddClip("mary-crawl", 5);
-		Dungeon.Path(root, "Top/Sides Tunnels/MaryCrawlScare/MaryCrawl/Body").SetActive(false);
-	}
-	/// <summary>The exit lift: the bar blocker beside the car, the car's lights and its wheel (within reach of a player standing in the car, facing +z).</summary>
-	public static Elevator Exit(Vector3 at) {
-		Elevator e = Make("Exit", at, at.y + 0.2f, false, true);
-		Transform car = e.transform;
-		Dungeon.Make("Exit Bar Blocker", car.parent, at + new Vector3(0, 1, -1.5f), typeof(AudioSource), typeof(ExitBarBlocker)).GetComponent<AudioSource>().clip = Clip("bar");
-		foreach (string n in new[] { "On", "Off" }) Dungeon.Path(car, n + "/Point light", typeof(Light));
-		GameObject wheel = Dungeon.Path(car, "Elevator Wheel Group/Elevator Wheel", typeof(AudioSource), typeof(Animation), typeof(Query));
-		wheel.transform.position = car.position + new Vector3(0, 1.8f, 0.6f);
-		wheel.layer = Rig.UseLayer;
-		wheel.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
-		wheel.GetComponent<AudioSource>().clip = Clip("wheel-unlock", 10);
-		wheel.GetComponent<Animation>().AddClip("elevator-wheel-unlock", 1); wheel.GetComponent<Animation>().AddClip("elevator-wheel-turn", 1);
-		wheel.GetComponent<Query>().queryText = new[] { "It won't budge..." };
-		wheel.AddComponent<ElevatorSwitch>();
-		foreach (string n in new[] { "Dial01", "Dial02" }) Dungeon.Path(car, "Elevator Wheel Group/" + n, typeof(MeshRenderer));
-		return e;
-	}
-}
 
 public class ElevatorTests : World {
+	static AudioClip Clip(string name, float length = 1) { return AudioClip.Create(name, (int)(length * 1000), 1, 1000, false); }
 	static string Lines() { return string.Join(" | ", Host.Drawn.Where(d => d.StartsWith("Label"))); }
+
+	/// <summary>A lift: the car ("Elevator") at its height with its floor and trigger, and what the car looks up around it.</summary>
+	static Elevator Lift(Vector3 at, float carY, bool entrance, bool exit) {
+		Transform root = new GameObject("Lift").transform;
+		GameObject car = Dungeon.Make("Elevator", root, new Vector3(at.x, carY, at.z), typeof(AudioSource), typeof(ParticleSystem));
+		car.GetComponent<AudioSource>().clip = Clip("elevator-hum", 5);
+		Dungeon.Make("Car Floor", car.transform, car.transform.position - new Vector3(0, 0.5f, 0), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(2, 1, 2);
+		BoxCollider trigger = Dungeon.Make("Elevator Trigger", car.transform, car.transform.position + Vector3.up, typeof(BoxCollider), typeof(ElevatorTrigger)).GetComponent<BoxCollider>();
+		trigger.isTrigger = true; trigger.size = new Vector3(1.8f, 2, 1.8f);
+		Dungeon.Path(car.transform, "Elevator Base Trigger", typeof(BoxCollider));
+		foreach (string n in new[] { "ShadowCorpseIdle/Corpse", "Fall Trigger", "Bottom/Sides Smoke" }) Dungeon.Path(root, n, n[0] == 'F' ? typeof(BoxCollider) : typeof(ParticleSystem));
+		Elevator e = car.AddComponent<Elevator>();
+		e.elevatorEntrance = entrance; e.elevatorExit = exit;
+		e.doorOpen = Clip("door-open"); e.doorClose = Clip("door-close");
+		return e;
+	}
+	/// <summary>The Dungeon with the arrival car at its start height and the player standing in it.</summary>
+	static Elevator Arrival(int level, Action extra) {
+		Elevator lift = null;
+		Rig.Scene("Dungeon", level, () => {
+			Dungeon.Generators();
+			new GameObject("DynamicMap");
+			Rig.Manager.AddComponent<Timer>();
+			lift = Lift(Vector3.zero, level == 4 ? -8 : 8, true, false);
+			Rig.Player.transform.position = lift.transform.position + new Vector3(0, 1.1f, 0);
+			extra();
+		});
+		return lift;
+	}
+
 	[Fact]
-	public void Scratch() {
-		Host.Echo = false;
-		var seen = new System.Collections.Generic.HashSet<string>();
-		for (int seed = 1; seed < 200 && seen.Count < 5; seed++) {
-			Host.Reset();
-			PlayerPrefs.DeleteAll();
-			Elevator lift = null;
-			Rig.Scene("Dungeon", 2, () => {
-				Random.seed = seed;
-				Dungeon.Generators();
-				new GameObject("DynamicMap");
-				Rig.Manager.AddComponent<Timer>();
-				lift = Lift.Make("Elevator Entrance", Vector3.zero, 8, true, false);
-				Lift.Scares(lift);
-				Rig.Player.transform.position = new Vector3(0, 9.1f, 0);
-			});
-			float stopAt = -1;
-			Host.RunUntil(() => { if (stopAt < 0 && lift.transform.position.y == 4) stopAt = Time.time; return lift.transform.position.y == 0.2f; }, 60);
-			if (stopAt < 0) continue;
-			Host.Run(2);
-			string kind = Host.Log.Any(l => l.Contains("shock")) ? "mary" : Host.Log.Any(l => l.Contains("twang")) ? "drop" : Host.Log.Any(l => l.Contains("whisper")) ? "whisper" : Host.Animations.Any(a => a.Contains("crawl")) ? "crawl" : "stop";
-			if (!seen.Add(kind)) continue;
-			Console.WriteLine(kind);
-			Console.WriteLine("seed " + seed + " stop " + stopAt + " arrive " + Time.time + " y " + lift.transform.position.y + " health " + Rig.Player.GetComponent<Health>().health + " flags " + string.Join("", Enumerable.Range(1, 5).Select(i => PlayerPrefs.GetInt("ElevatorScare0" + i))));
-			Console.WriteLine("   " + string.Join("; ", Host.Log.Where(l => !l.Contains("elevator-hum") && !l.Contains("no clip"))));
-		}
+	public void ExitFromLevel2RefusesWithoutTheKeyThenRidesToTheHotelAsLevel3() {
+		Elevator exit = null;
+		ElevatorSwitch wheel = null;
+		PlayerPrefs.SetFloat("quickestDungeonTime", 1000);
+		Rig.Scene("Dungeon", 2, () => {
+			Dungeon.Generators();
+			new GameObject("DynamicMap");
+			Dungeon.Spawner(0, 0);
+			Dungeon.Tagged("ExitSwitch", new Vector3(0, 1.9f, 0.6f));
+			exit = Lift(new Vector3(20, 0, 0), 0.2f, false, true);
+			Transform car = exit.transform;
+			Dungeon.Path(car.parent, "Exit Bar Blocker", typeof(AudioSource), typeof(ExitBarBlocker));
+			foreach (string n in new[] { "On", "Off" }) Dungeon.Path(car, n + "/Point light", typeof(Light));
+			GameObject w = Dungeon.Path(car, "Elevator Wheel Group/Elevator Wheel", typeof(AudioSource), typeof(Animation), typeof(Query), typeof(BoxCollider));
+			foreach (string n in new[] { "Dial01", "Dial02" }) Dungeon.Path(car, "Elevator Wheel Group/" + n, typeof(MeshRenderer));
+			w.transform.position = car.position + new Vector3(0, 1.8f, 0.6f);
+			w.layer = Rig.UseLayer;
+			w.GetComponent<AudioSource>().clip = Clip("wheel-unlock", 10);
+			w.GetComponent<Query>().queryText = new[] { "It won't budge..." };
+			wheel = w.AddComponent<ElevatorSwitch>();
+		});
+		// The switch that the Spawner put in front of the player powers the lift.
+		Input.Hold("Fire1"); Host.Step(2); Input.Release("Fire1"); Host.Step();
+		Assert.True(GameObject.Find("Exit Bar Blocker").GetComponent<ExitBarBlocker>().exitOpen);
+		Assert.True(exit.transform.FindChild("On/Point light").GetComponent<Light>().enabled);
+		// Into the lift without the key: refused, and the wheel won't turn.
+		Rig.Player.transform.position = new Vector3(20, 1.3f, 0);
+		Host.Run(2);
+		Assert.Contains("YOU CAN'T LEAVE WITHOUT ANOTHER KEY", Lines());
+		Input.Hold("Fire1"); Host.Run(1); Input.Release("Fire1"); Host.Step();
+		Assert.Contains("It won't budge...", Rig.Manager.GetComponent<QueryDisplay>().foundNotes);
+		Assert.False(wheel.unlocked);
+		// With the key, the held wheel unlocks after its 4-7 s and the car rides out with the player.
+		Inventory.artifact = 1; Inventory.newspaper = 1;
+		Input.Hold("Fire1");
+		Assert.True(Host.RunUntil(() => exit.transform.position.y > 0.2f, 8));
+		Assert.True(wheel.unlocked);
+		Input.Release("Fire1");
+		Assert.Equal(Rig.Player.transform.parent, exit.transform.FindChild("Elevator Trigger"));
+		Assert.True(Host.RunUntil(() => Application.loadedLevel == 1, 25));
+		Assert.Equal(3, PlayerPrefs.GetInt("Level"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Level2Newspaper"));
+		Assert.Equal(0, Inventory.artifact + Inventory.newspaper);
+		Assert.Equal(Time.time, PlayerPrefs.GetFloat("longestDungeonTime"), 0);
+		Assert.Equal(PlayerPrefs.GetFloat("longestDungeonTime"), PlayerPrefs.GetFloat("quickestDungeonTime"));
+	}
+
+	[Fact]
+	public void HotelLiftPreloadsTheDungeonAndSwitchesWhenItsFadeEnds() {
+		Elevator lift = null;
+		Host.Scene("Dungeon", () => new GameObject("Dungeon Marker"));
+		Rig.Scene("Main", 1, () => {
+			// What Interactions' opening on floor 1 looks up.
+			foreach (string room in new[] { "Room 313", "Room 304", "Room 311", "Room 302", "Room 306", "Room 308" }) new GameObject(room);
+			Dungeon.Path(new GameObject("Room 307").transform, "Curtains/___DUMMY_Curtains/Tulle", typeof(AudioSource));
+			new GameObject("RockingChair", typeof(AudioSource));
+			GameObject door = Dungeon.Make("Elevator Door", null, new Vector3(0, 1, 1.5f), typeof(BoxCollider), typeof(Animation), typeof(Door));
+			door.GetComponent<Animation>().AddClip("elevator-door-close", 1);
+			door.GetComponent<Animation>().playAutomatically = false;
+			lift = Lift(new Vector3(0, 0, 3), 0.7f, false, false);
+			lift.elevatorHotelEntrance = true;
+		});
+		Rig.Player.transform.position = new Vector3(0, 1.8f, 3);
+		Assert.True(Host.RunUntil(() => lift.transform.position.y < 0.5f, 5));
+		Assert.True(Host.RunUntil(() => Application.loadedLevel == 2, 25));
+		Assert.InRange(Time.time, 23, 24.5f);
+		Assert.NotNull(GameObject.Find("Dungeon Marker"));
+	}
+
+	[Fact]
+	public void Level4ArrivalStartsACountdownThatChimesTicksAndBurnsThePlayerAtZero() {
+		Arrival(4, () => {
+			Rig.Manager.GetComponent<Timer>().chimeSound = Clip("chime");
+			Rig.Manager.GetComponent<Timer>().countdownSound = Clip("tick");
+		});
+		Time.timeScale = 10;
+		Assert.True(Host.RunUntil(() => Host.Drawn.Any(d => d.StartsWith("Button \"9:59\"")), 3));
+		Assert.InRange(Time.timeSinceLevelLoad, 20, 21);
+		Assert.Contains("ESCAPE FLOOR 4 BEFORE IT BURNS", Lines());
+		Assert.Equal(1.2f, Rig.Player.transform.position.y, 1);
+		Health health = Rig.Player.GetComponent<Health>();
+		Assert.True(Host.RunUntil(() => health.dead, 61));
+		Assert.InRange(Time.timeSinceLevelLoad, 619, 620);
+		Assert.Contains(Host.Drawn, d => d.StartsWith("Button \"0:00\""));
+		Assert.True(health.timerDeath);
+		Assert.True(Rig.Player.transform.FindChild("Burning").GetComponent<ParticleSystem>().isPlaying);
+		Assert.Equal(9, Host.Sounds.Count(s => s.EndsWith(": chime")));
+		Assert.Equal(5, Host.Sounds.Count(s => s.EndsWith(": tick")));
+	}
+
+	[Fact]
+	public void HellmodeWavesWakeTheDeadWithABossThenSpawnFacingTheirPoint() {
+		Spawner sp = null;
+		Inventory.skulls = 10;
+		Arrival(9, () => {
+			sp = Dungeon.Spawner(0, 0);
+			Dungeon.Tagged("DeadSkeletonSpawn", new Vector3(10, 0, 10), 90);
+			Dungeon.Tagged("DeadSkeletonSpawn", new Vector3(-10, 0, 10), 200);
+		});
+		Time.timeScale = 10;
+		Host.Step();
+		Assert.Contains("COLLECT AS MANY SKULLS AS YOU CAN", Lines());
+		Func<DeadSkeletonAI[]> risen = () => sp.GetComponentsInChildren<DeadSkeletonAI>().Where(d => d.forceAwake).ToArray();
+		Assert.True(Host.RunUntil(() => risen().Length > 0, 7));
+		Assert.InRange(Time.timeSinceLevelLoad, 60, 60.5f);
+		Assert.Contains(Host.Drawn, d => d.StartsWith("Button \"1:00\""));
+		Assert.Contains(Host.Drawn, d => d.StartsWith("Button \"10\""));
+		Assert.True(Assert.Single(risen()).bossSkeleton);
+		Assert.Contains("A GREATER EVIL HAS ENTERED THE DUNGEON", Lines());
+		Host.Run(2);
+		Assert.Equal(2, risen().Length);
+		Assert.Empty(sp.deadSkeletonsList);
+		Host.Run(2);
+		DeadSkeletonAI spawned = risen().Last();
+		Assert.Equal(3, risen().Length);
+		Assert.False(spawned.bossSkeleton);
+		Assert.Equal(spawned.transform.position.x > 0 ? 90 : 200, spawned.transform.eulerAngles.y, 1);
 	}
 }

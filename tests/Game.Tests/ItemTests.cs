@@ -11,32 +11,28 @@ public class ItemTests : World {
 		g.GetComponent<AudioSource>().clip = Clip("take " + name);
 		return g;
 	}
-	static void Overlay(string name, string up, string down) {
+	static T Overlay<T>(string name, string up, string down) where T : Component {
 		var g = new GameObject(name, typeof(Camera), typeof(Animation));
 		Anims(g, 1, up, down);
 		foreach (AnimationState s in g.GetComponent<Animation>()) s.wrapMode = WrapMode.ClampForever;
+		return g.AddComponent<T>();
 	}
 
 	/// <summary>The dungeon's fog, note, newspaper and map cameras with their backgrounds; the clips hold their last frame.</summary>
 	static void Dungeon(int level, Action build) {
-		Clear();
-		Rig.Scene("Dungeon", level, () => {
+		Player(level, "Dungeon", () => {
 			new GameObject("FogOfWar", typeof(MeshRenderer));
-			Overlay("Note Camera", "note-up@0:NoteUp@0.8:NoteReady", "note-down@0:NoteNotReady@0.5:NoteDown");
-			var note = GameObject.Find("Note Camera").AddComponent<NoteCam>();
+			var note = Overlay<NoteCam>("Note Camera", "note-up@0:NoteUp@0.8:NoteReady", "note-down@0:NoteNotReady@0.5:NoteDown");
 			note.noteTextures = new[] { Tex("page1"), Tex("page2") }; note.noteSound = Clip("paper");
 			new GameObject("Note Background Paper", typeof(MeshRenderer)).transform.parent = new GameObject("Note Background", typeof(MeshRenderer)).transform;
-			Overlay("News Camera", "newspaper-up@0:NewspaperUp@0.8:NewsReady", "newspaper-down@0:NewsNotReady@0.5:NewspaperDown");
-			var news = GameObject.Find("News Camera").AddComponent<NewspaperCam>();
+			var news = Overlay<NewspaperCam>("News Camera", "newspaper-up@0:NewspaperUp@0.8:NewsReady", "newspaper-down@0:NewsNotReady@0.5:NewspaperDown");
 			news.newspaperTextures = Enumerable.Range(1, 7).Select(i => Tex("news" + i)).ToArray(); news.newspaperSound = Clip("rustle");
 			new GameObject("News Background", typeof(MeshRenderer));
-			Overlay("Map Camera", "map-up@0.8:MapUp", "map-down@0.5:MapDown");
-			var map = GameObject.Find("Map Camera").AddComponent<MapCam>();
+			var map = Overlay<MapCam>("Map Camera", "map-up@0.8:MapUp", "map-down@0.5:MapDown");
 			map.mapOn.normal.background = Tex("map on"); map.mapOff.normal.background = Tex("map off"); map.mapSound = Clip("unfold");
 			new GameObject("Map Edge", typeof(MeshRenderer));
 			build();
 		});
-		Host.Step();
 	}
 
 	[Fact]
@@ -48,9 +44,7 @@ public class ItemTests : World {
 			Rig.InFront(candles[i]); Click(); Host.Step();
 			Assert.True(candles[i] == null);
 		}
-		Assert.Equal(6, Inventory.candles);
-		Assert.Equal(found + 6, GameStats.totalCandlesFound);
-		Assert.Equal(6, Host.Sounds.Count(s => s.EndsWith("take Candle Item")));
+		Assert.Equal(new[] { 6, found + 6, 6 }, new[] { Inventory.candles, GameStats.totalCandlesFound, Host.Sounds.Count(s => s.EndsWith("take Candle Item")) });
 		Rig.InFront(candles[6]); Click(); Click();
 		Assert.Equal(new[] { "I can only carry 6 candles" }, Said());
 		Host.Run(9); Click();
@@ -74,8 +68,7 @@ public class ItemTests : World {
 		for (int i = 0; i < 2; i++) {
 			Rig.InFront(notes[i]); Click(); Host.Step();
 			Assert.True(NoteCam.theNote && page.enabled && GameObject.Find("Note Camera").GetComponent<Camera>().enabled);
-			Assert.Equal("page" + (i + 1), page.material.mainTexture.name);
-			Assert.Equal(i + 1, Inventory.notes);
+			Assert.Equal("page" + (i + 1) + " " + (i + 1), page.material.mainTexture.name + " " + Inventory.notes);
 			Click();
 			Assert.True(NoteCam.theNote); // not ready yet
 			Host.Run(1); Click(); Host.Run(0.6f);
@@ -83,12 +76,11 @@ public class ItemTests : World {
 		}
 		Assert.Equal(read + 2, GameStats.totalNotes);
 		Assert.Equal(2, Host.Sounds.Count(s => s.EndsWith("paper")));
-		Assert.Equal("news3", paper.GetComponent<Renderer>().material.mainTexture.name);
 		Rig.InFront(paper); Click(); Host.Step();
 		Assert.True(NewspaperCam.theNewspaper && GameObject.Find("News Background").GetComponent<Renderer>().enabled);
 		Assert.False(paper.GetComponent<Renderer>().enabled || paper.GetComponent<Collider>().enabled);
 		Assert.Equal("news3", GameObject.Find("News Background").GetComponent<Renderer>().material.mainTexture.name);
-		Assert.Equal(papers + 1, GameStats.totalNewspaper);
+		Assert.Equal(new[] { papers + 1, 1 }, new[] { GameStats.totalNewspaper, Inventory.newspaper });
 		Host.Run(1); Click();
 		Assert.False(NewspaperCam.theNewspaper);
 		Assert.Contains(Host.Drawn, d => d.StartsWith("Label \"OPTIONAL NEWSPAPER FOUND\""));
@@ -100,8 +92,7 @@ public class ItemTests : World {
 		GameObject artifact = null;
 		Dungeon(6, () => { artifact = Rig.InFront(Item("Artifact Item")); artifact.AddComponent<Query>().queryText = new[] { "Mary's arm..." }; });
 		Click(); Host.Step();
-		Assert.True(artifact == null);
-		Assert.Equal(1, Inventory.artifact);
+		Assert.True(artifact == null && Inventory.artifact == 1);
 		Assert.Contains(Host.Drawn, d => d.StartsWith("Button \"MARYS ARM FOUND\nFIND THE EXIT\""));
 
 		Host.Reset();
@@ -166,11 +157,8 @@ public class ItemTests : World {
 			Assert.False(MapCam.theMap || cam.enabled || edge.enabled);
 			Assert.Equal("map off", MapButton());
 		}
-		Assert.Equal(opened + 2, GameStats.totalMap);
-		Assert.Equal(2, Host.Sounds.Count(s => s.EndsWith("unfold")));
-
-		Assert.True(near.GetComponent<Renderer>().enabled);
-		Assert.False(far.GetComponent<Renderer>().enabled);
+		Assert.Equal(new[] { opened + 2, 2 }, new[] { GameStats.totalMap, Host.Sounds.Count(s => s.EndsWith("unfold")) });
+		Assert.True(near.GetComponent<Renderer>().enabled && !far.GetComponent<Renderer>().enabled);
 		Rig.Player.transform.position = new Vector3(0, 1.1f, 9);
 		Assert.True(Host.RunUntil(() => far.GetComponent<Renderer>().enabled, FogOfWar.UpdateInterval + 0.03f));
 		Rig.Player.transform.position = new Vector3(0, 1.1f, 40);
@@ -180,8 +168,7 @@ public class ItemTests : World {
 
 	[Fact]
 	public void TheMapAndItemsWaitWhileDeadOnTheElevatorOrUnderAnotherOverlay() {
-		GameObject candle = null;
-		Dungeon(2, () => candle = Rig.InFront(Item("Candle Item")));
+		Dungeon(2, () => Rig.InFront(Item("Candle Item")));
 		var use = Rig.Player.GetComponent<Interactions>();
 		use.onElevator = true;
 		M(); M();

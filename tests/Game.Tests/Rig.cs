@@ -22,7 +22,7 @@ public static class Rig {
 			new GameObject("Query Display").transform.position = new Vector3(0.5f, 0.35f, 0);
 			new GameObject("Text Display").transform.position = new Vector3(0.5f, 0.65f, 0);
 			if (scene == "Main") new GameObject("Alarm", typeof(AudioSource)).GetComponent<AudioSource>().clip = Clip("alarm", 30);
-			Player = MakePlayer(scene == "Main" ? "ThePlayer02" : "ThePlayer");
+			Player = MakePlayer(scene == "Main" || scene == "End" ? "ThePlayer02" : "ThePlayer");
 			if (build != null) build();
 		});
 		Host.Load(Host.Scenes.FindIndex(s => s.Key == scene));

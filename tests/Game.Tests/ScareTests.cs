@@ -4,60 +4,83 @@ using UnityEngine;
 using Xunit;
 
 public class ScareTests : World {
-	internal static AudioClip[] Clips(string name) { return new[] { AudioClip.Create(name, 1000, 1, 1000, false) }; }
-	internal static GameObject Child(GameObject parent, string name, params Type[] components) {
-		GameObject go = new GameObject(name, components);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = Vector3.zero;
-		return go;
-	}
-	static GameObject Group(string name) { GameObject g = new GameObject(name); Child(g, "Part").SetActive(false); return g; }
-
-	/// <summary>The Dungeon with what RandomScare looks up: HellsHallway (far off, its floor lower), the arrows, the burning group, the visions.</summary>
+	/// <summary>The Dungeon with what RandomScare's blackout and teleport look up: the arrows, HellsHallway far off (its floor lower) with its exit.</summary>
 	static RandomScare Scene(int level) {
 		RandomScare scare = null;
-		Rig.Scene("Dungeon", level, () => {
-			Rig.Player.GetComponent<Health>().painSounds = Clips("pain");
+		MonsterTests.Dungeon(level, () => {
+			MonsterTests.Child(new GameObject("Arrow"), "Part");
 			GameObject hall = new GameObject("HellsHallway");
 			hall.transform.position = new Vector3(200, 0, 0);
 			Rig.Floor(new Vector3(200, -1, 0), 20);
-			Child(hall, "Spotlight", typeof(Light));
-			Child(hall, "Beachball Bouncing", typeof(Animation)).GetComponent<Animation>().AddClip("beachball-bounce", 2).wrapMode = WrapMode.Loop;
-			GameObject back = Child(hall, "Exit", typeof(TeleportBack));
-			back.transform.localPosition = new Vector3(0, -0.5f, 3);
-			back.AddComponent<BoxCollider>().isTrigger = true;
+			MonsterTests.Child(hall, "Spotlight", typeof(Light));
+			MonsterTests.Child(hall, "Beachball Bouncing", typeof(Animation)).GetComponent<Animation>().AddClip("beachball-bounce", 2);
+			GameObject exit = MonsterTests.Child(hall, "Exit", typeof(TeleportBack));
+			exit.transform.localPosition = new Vector3(0, -0.5f, 3);
+			exit.AddComponent<BoxCollider>().isTrigger = true;
 			new GameObject("HellsHallway Sound", typeof(AudioSource));
 			new GameObject("HellsHallway Singing", typeof(AudioSource));
-			foreach (string g in new[] { "Arrow", "Burning Group", "HellVision", "TortureVision", "TVVision", "RockingChairVision", "SacrificeVision", "BabyVision" }) Group(g);
-			foreach (string g in new[] { "MaryScare", "YoungMaryScare" }) Child(Group(g), "Camera", typeof(Camera)).SetActive(false);
-			Child(Child(Group("TrainVision"), "Tunnels"), "Train", typeof(Animation)).GetComponent<Animation>().AddClip("train", 5);
 			scare = new GameObject("Random Scare").AddComponent<RandomScare>();
-			scare.randomScareSound = Clips("sting"); scare.whispers = Clips("whisper"); scare.burning = Clips("burn");
-			scare.teleportGiggle = Clips("giggle"); scare.maryScareSound = Clips("mary"); scare.hellSound = Clips("hell");
-			scare.praySound = Clips("pray"); scare.babySound = Clips("baby"); scare.trainSound = Clips("train");
+			scare.randomScareSound = MonsterTests.Clips("sting"); scare.teleportGiggle = MonsterTests.Clips("giggle");
 		});
 		return scare;
 	}
 
 	static int SeedFor(int roll, int max) { int s = 0; while (new System.Random(s).Next(0, max) != roll) s++; return s; }
+	static bool Shown(string line) { return Host.Drawn.Any(d => d.StartsWith("Label \"" + line)); }
+	static bool Crosshair { get { return Host.Drawn.Any(d => d.Contains("at (622,342,37,37)")); } }
+	/// <summary>Lets the scare fire on the next frame with the given roll of Random.Range(0, max).</summary>
+	static void Fire(RandomScare scare, int roll, int max) { scare.randomScareTimer = 0; UnityEngine.Random.seed = SeedFor(roll, max); Host.Step(); }
 
 	[Fact]
-	public void Explore() {
-		for (int roll = 0; roll < 12; roll++) {
-			Host.Reset();
-			RandomScare scare = Scene(7);
-			GameObject.Find("Game Manager").GetComponent<QueryDisplay>().foundNotes.Add("Where am I?");
-			Host.Run(2);
-			scare.randomScareTimer = 0;
-			UnityEngine.Random.seed = SeedFor(roll, 12);
-			Host.Log.Clear();
-			Host.Echo = true;
-			Console.WriteLine("=== roll " + roll);
-			for (int i = 0; i < 30; i++) {
-				Host.Run(0.25f);
-				Console.WriteLine(Time.time + " inprog=" + RandomScare.randomScareInProgress + " far=" + Camera.main.farClipPlane + " flash=" + Camera.main.transform.Find("Flash").GetComponent<Light>().intensity + " walk=" + Rig.Player.GetComponent<FPSWalkerEnhanced>().enabled + " pos=" + Rig.Player.transform.position + " health=" + Rig.Player.GetComponent<Health>().health + " q=" + GameObject.Find("Query Display").transform.position.y + " drawn=" + string.Join(" | ", Host.Drawn.Where(d => !d.StartsWith("Texture \"none"))));
-			}
-			Host.Echo = false;
-		}
+	public void ScareComesAfterItsTimeOnlyWhileNothingElseRunsHidesTheLinesAndPutsThemBackOnce() {
+		RandomScare scare = Scene(1);
+		Assert.InRange(scare.randomScareTimer, 240, 360);
+		GameObject mary = new GameObject("Mary");
+		scare.randomScareTimer = 1;
+		Host.Run(2);
+		Assert.Equal(1, scare.randomScareTimer);
+		mary.SetActive(false);
+		Host.Run(0.5f);
+		Assert.InRange(scare.randomScareTimer, 0.4f, 0.6f);
+		scare.randomScareTimer = 9;
+		Rig.Manager.GetComponent<QueryDisplay>().foundNotes.Add("Where am I?");
+		Host.Run(1);
+		Assert.True(Shown("Where am I?") && Crosshair);
+		Fire(scare, 0, 5);
+		Host.Run(0.2f);
+		Assert.True(RandomScare.randomScareInProgress);
+		Assert.False(Shown("Where am I?") || Crosshair);
+		Assert.Equal(0.02f, Camera.main.farClipPlane);
+		Assert.False(Rig.Player.GetComponent<FPSWalkerEnhanced>().enabled);
+		Assert.True(Rig.Player.transform.Find("Music").GetComponent<AudioSource>().mute);
+		Host.Run(5);
+		Assert.False(RandomScare.randomScareInProgress);
+		Assert.True(Shown("Where am I?") && Crosshair);
+		Assert.Equal(1000, Camera.main.farClipPlane);
+		Assert.True(Rig.Player.GetComponent<FPSWalkerEnhanced>().enabled);
+		Assert.False(Rig.Player.transform.Find("Music").GetComponent<AudioSource>().mute);
+		Fire(scare, 0, 5);
+		Host.Run(1);
+		Assert.False(RandomScare.randomScareInProgress);
+	}
+
+	[Fact]
+	public void OnLevel6RollThreeTeleportsToTheHellsHallwayAndItsExitBringsThePlayerBack() {
+		RandomScare scare = Scene(6);
+		Vector3 home = Rig.Player.transform.position;
+		Fire(scare, 3, 12);
+		Assert.True(RandomScare.randomScareInProgress && GameObject.Find("Arrow/Part") == null);
+		Assert.Equal(new Vector2(200, 0), new Vector2(Rig.Player.transform.position.x, Rig.Player.transform.position.z));
+		Assert.True(GameObject.Find("HellsHallway/Spotlight").GetComponent<Light>().enabled);
+		Assert.False(GameObject.Find("HellsHallway Sound").GetComponent<AudioSource>().mute);
+		Assert.Equal(-1999.65f, GameObject.Find("Query Display").transform.position.y, 2);
+		Input.SetAxis("Vertical", 1);
+		Assert.True(Host.RunUntil(() => !RandomScare.randomScareInProgress, 3));
+		Input.SetAxis("Vertical", 0);
+		Assert.True((home - Rig.Player.transform.position).magnitude < 0.1f);
+		Assert.False(GameObject.Find("HellsHallway/Spotlight").GetComponent<Light>().enabled);
+		Assert.True(GameObject.Find("Arrow/Part") != null);
+		Assert.Equal(0.35f, GameObject.Find("Query Display").transform.position.y);
+		Assert.Contains(Host.Sounds, s => s.EndsWith("giggle"));
 	}
 }
