@@ -28,8 +28,9 @@ static class Program {
 		Console.WriteLine("[start] data folder: " + Application.persistentDataPath);
 		Host.Load(5);
 		string shown = null;
-		while (Application.loadedLevelName == "Intro" && Time.time < 20) {
+		while (Time.time < 20) {
 			Host.Step();
+			if (Application.loadedLevelName != "Intro") break;
 			string now = string.Join("\n", Host.Drawn);
 			if (Regex.Replace(now, " alpha=[0-9.]+", "") == shown) continue;
 			shown = Regex.Replace(now, " alpha=[0-9.]+", "");
