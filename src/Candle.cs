@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The lighter and the candle, on the main camera's child "Candle". C sparks the lighter (one short
 /// flash of the camera's "Flash") and lights a carried candle if none burns; B blows a burning
-/// candle out. The candle's light shines and its sound plays while it burns.
+/// candle out. The candle's sound plays while it burns.
 /// </summary>
 public class Candle : MonoBehaviour {
 
@@ -23,7 +23,6 @@ public class Candle : MonoBehaviour {
 			candleLight = false;
 			GameStats.TotalBtoBlow();
 		}
-		GetComponent<Light>().enabled = candleLight;
 		AudioSource sound = GetComponent<AudioSource>();
 		if (candleLight && !sound.isPlaying) sound.Play();
 		if (!candleLight && sound.isPlaying) sound.Stop();

@@ -124,12 +124,12 @@ public class ItemTests : World {
 			Input.Hold("c"); Host.Step(); Input.Release("c"); Host.Step();
 			Assert.True(flash.intensity > 3);
 			Assert.Equal(i < 2, candle.candleLight);
-			Assert.Equal(i < 2, candle.GetComponent<Light>().enabled && candle.GetComponent<AudioSource>().isPlaying);
+			Assert.Equal(i < 2, candle.GetComponent<AudioSource>().isPlaying);
 			Assert.Equal(Math.Max(1 - i, 0), Inventory.candles);
 			Host.Run(0.2f);
 			Assert.False(flash.intensity > 2);
 			Input.Hold("b"); Host.Step(); Input.Release("b"); Host.Step();
-			Assert.False(candle.candleLight || candle.GetComponent<Light>().enabled || candle.GetComponent<AudioSource>().isPlaying);
+			Assert.False(candle.candleLight || candle.GetComponent<AudioSource>().isPlaying);
 		}
 		Assert.Equal(new[] { sparks + 3, used + 2, blown + 2 }, new[] { GameStats.totalSparkLight, GameStats.totalCandlesUsed, GameStats.totalBtoBlow });
 	}

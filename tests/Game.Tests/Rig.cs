@@ -67,7 +67,7 @@ public static class Rig {
 		cam.AddComponent<Shake>().camTransform = cam.transform;
 		cam.AddComponent<UnityStandardAssets.ImageEffects.BlurOptimized>();
 		cam.AddComponent<UnityStandardAssets.ImageEffects.Grayscale>().enabled = false;
-		Child(cam, "Candle", typeof(AudioSource), typeof(Light)).AddComponent<Candle>();
+		Child(cam, "Candle", typeof(AudioSource)).AddComponent<Candle>();
 		Child(cam, "Flash", typeof(Light)).AddComponent<CameraFlash>();
 		Child(cam, "Light", typeof(Light));
 		Camera = cam.transform;
