@@ -13,8 +13,6 @@ namespace UnityEngine {
 		public static float deltaTime { get { return Host.FrameTime * timeScale; } }
 		public static float fixedDeltaTime { get { return Host.FrameTime; } }
 		public static float timeSinceLevelLoad { get { return (float)(Host.clock - Host.levelLoadClock); } }
-		public static float realtimeSinceStartup { get { return Host.frame * Host.FrameTime; } }
-		public static int frameCount { get { return Host.frame; } }
 	}
 
 	public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, LeftShift, Mouse0, Mouse1, Mouse2 }
@@ -35,18 +33,12 @@ namespace UnityEngine {
 		static bool Down(string n) { n = n.ToLowerInvariant(); return held.Contains(n) && !before.Contains(n); }
 		static bool Up(string n) { n = n.ToLowerInvariant(); return !held.Contains(n) && before.Contains(n); }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		public static bool GetButton(string name) { return Held(name); }
 		public static bool GetButtonDown(string name) { return Down(name); }
 		public static bool GetButtonUp(string name) { return Up(name); }
-		public static bool GetKey(KeyCode k) { return Held(Key(k)); }
-		public static bool GetKeyDown(KeyCode k) { return Down(Key(k)); }
 		public static bool GetKeyUp(KeyCode k) { return Up(Key(k)); }
-		public static bool GetKey(string k) { return Held(k); }
-		public static bool GetKeyDown(string k) { return Down(k); }
 		public static bool GetKeyUp(string k) { return Up(k); }
 		public static bool GetMouseButton(int b) { return Held("mouse " + b); }
-		public static bool GetMouseButtonDown(int b) { return Down("mouse " + b); }
 		public static bool GetMouseButtonUp(int b) { return Up("mouse " + b); }
 	}
 
@@ -60,7 +52,6 @@ namespace UnityEngine {
 	public static class Application {
 		public static int loadedLevel;
 		public static string loadedLevelName = "";
-		public static bool isEditor { get { return false; } }
 		/// <summary>The data folder: the GAME_DATA_PATH environment variable, else "data" under the working directory.</summary>
 		public static string persistentDataPath {
 			get {
@@ -71,7 +62,6 @@ namespace UnityEngine {
 			}
 		}
 		public static void LoadLevel(int index) { Host.pendingLevel = index; }
-		public static void LoadLevel(string name) { LoadLevel(Host.Scenes.FindIndex(s => s.Key == name)); }
 		public static AsyncOperation LoadLevelAsync(int index) { Host.pendingAsync = new AsyncOperation { level = index }; return Host.pendingAsync; }
 		public static void Quit() { Host.QuitRequested = true; Host.Print("[app] quit"); }
 	}
@@ -94,13 +84,8 @@ namespace UnityEngine {
 		static T Get<T>(string key, T fallback) { object v; return Values.TryGetValue(key, out v) && v is T ? (T)v : fallback; }
 		public static int GetInt(string key, int fallback = 0) { return Get(key, fallback); }
 		public static float GetFloat(string key, float fallback = 0) { return Get(key, fallback); }
-		public static string GetString(string key, string fallback = "") { return Get(key, fallback); }
 		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static void SetFloat(string key, float value) { Values[key] = value; }
-		public static void SetString(string key, string value) { Values[key] = value; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save() {
 			System.IO.File.WriteAllLines(File, Values.Select(p => p.Key + "\t" + (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t" + (p.Value is float ? ((float)p.Value).ToString("R", CultureInfo.InvariantCulture) : p.Value.ToString())));
 		}
@@ -108,7 +93,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) { Host.Print(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Host.Print("Warning: " + message); }
 		public static void LogError(object message) { Host.Print("Error: " + message); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0) { }
@@ -124,24 +108,19 @@ namespace UnityEngine {
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public class Font : Object { }
 	public class GUIStyleState {
 		public Color textColor = Color.black;
 		public Texture2D background;
 	}
 	public class GUIStyle {
-		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
+		public GUIStyleState normal = new GUIStyleState();
 		public int fontSize;
-		public Font font;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
-		public bool wordWrap;
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other) {
 			normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
-			hover = other.hover; active = other.active; fontSize = other.fontSize; font = other.font; fontStyle = other.fontStyle; alignment = other.alignment; wordWrap = other.wordWrap;
+			fontSize = other.fontSize; alignment = other.alignment;
 		}
 	}
 
@@ -153,7 +132,7 @@ namespace UnityEngine {
 		static string click;
 		/// <summary>Host: the next frame's GUI.Button with this text returns true, as a click on it.</summary>
 		public static void Click(string buttonText) { click = buttonText; }
-		internal static void Begin(List<string> into) { items = new List<KeyValuePair<int, string>>(); color = Color.white; }
+		internal static void Begin() { items = new List<KeyValuePair<int, string>>(); color = Color.white; }
 		internal static List<string> End() { List<string> l = items.OrderByDescending(i => i.Key).Select(i => i.Value).ToList(); items = null; click = null; return l; }
 		static void Add(string kind, Rect r, string what, GUIStyle style) {
 			float alpha = color.a * (style != null ? style.normal.textColor.a : 1);
@@ -203,10 +182,8 @@ namespace UnityEngine {
 			Host.Print("[sound] " + s);
 		}
 		public void Play() { paused = false; if (clip == null || !isActiveAndEnabled) return; startFrame = Host.frame; Record(name, clip); }
-		public void Play(ulong delay) { Play(); }
 		public void Stop() { startFrame = -1; paused = false; }
 		public void Pause() { paused = true; }
-		public void UnPause() { paused = false; }
 		public void PlayOneShot(AudioClip c) { Record(name, c); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { Record(name, c); }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { Record("at " + position, c); }

@@ -20,7 +20,7 @@ namespace UnityEngine {
 		internal static AsyncOperation pendingAsync;
 		public static readonly List<KeyValuePair<string, Action>> Scenes = new List<KeyValuePair<string, Action>>();
 
-		/// <summary>What was drawn by OnGUI in the last frame, one line an item: "Box (x,y,w,h) text".</summary>
+		/// <summary>What was drawn by OnGUI in the last frame, one line an item, back to front: Box "text" at (x,y,w,h), with its colour and alpha when not plain.</summary>
 		public static List<string> Drawn = new List<string>();
 		/// <summary>Everything printed so far (logs, errors, sounds, analytics), in order.</summary>
 		public static readonly List<string> Log = new List<string>();
@@ -97,8 +97,7 @@ namespace UnityEngine {
 			foreach (Animation a in Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Animation>().ToList()) a.Advance(Time.deltaTime);
 			Each("LateUpdate");
 			Flush();
-			var drawn = new List<string>();
-			GUI.Begin(drawn);
+			GUI.Begin();
 			foreach (MonoBehaviour b in Behaviours(true)) { GUI.depth = 0; GUI.color = Color.white; Call(b, "OnGUI"); }
 			Drawn = GUI.End();
 			Flush();
@@ -321,13 +320,6 @@ namespace UnityEngine {
 			if (y is WaitForSeconds) c.waitFor = Time.time + ((WaitForSeconds)y).seconds - 0.0001f;
 			else if (y is IEnumerator) c.waitFor = StartRoutine(c.owner, (IEnumerator)y, null);
 			else c.waitFor = y;
-		}
-		internal static IEnumerator Repeat(MonoBehaviour b, string method, float time, float rate) {
-			yield return new WaitForSeconds(time);
-			do {
-				Call(b, method);
-				if (rate >= 0) yield return new WaitForSeconds(rate);
-			} while (rate >= 0);
 		}
 	}
 }

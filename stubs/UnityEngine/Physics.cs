@@ -11,9 +11,6 @@ namespace UnityEngine {
 		public int value;
 		public static implicit operator int(LayerMask m) { return m.value; }
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-		public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
-		public static int GetMask(params string[] layers) { return layers.Aggregate(0, (m, n) => m | 1 << NameToLayer(n)); }
-		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 	}
 	[Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
@@ -62,16 +59,6 @@ namespace UnityEngine {
 		public Vector3 center, size = Vector3.one;
 		internal override Bounds Local { get { return new Bounds(center, size); } }
 	}
-	public class SphereCollider : Collider {
-		public Vector3 center;
-		public float radius = 0.5f;
-		internal override Bounds Local { get { return new Bounds(center, Vector3.one * radius * 2); } }
-	}
-	public class CapsuleCollider : Collider {
-		public Vector3 center;
-		public float radius = 0.5f, height = 2;
-		internal override Bounds Local { get { return new Bounds(center, new Vector3(radius * 2, height, radius * 2)); } }
-	}
 	public class MeshCollider : Collider {
 		public Mesh sharedMesh;
 		public bool convex;
@@ -109,8 +96,8 @@ namespace UnityEngine {
 	}
 
 	public class Rigidbody : Component {
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1, drag, angularDrag = 0.05f;
+		public Vector3 velocity;
+		public float mass = 1;
 		public bool useGravity = true, isKinematic, freezeRotation;
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode) {

@@ -24,14 +24,11 @@ namespace UnityEngine {
 			Vector3 v = projectionMatrix.MultiplyPoint(c);
 			return new Vector3((v.x + 1) / 2, (v.y + 1) / 2, -c.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
 		public Vector3 ViewportToWorldPoint(Vector3 v) {
 			float h = Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2) * v.z;
 			return transform.TransformPoint(new Vector3((v.x * 2 - 1) * h * aspect, (v.y * 2 - 1) * h, v.z));
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
-		public Ray ScreenPointToRay(Vector3 s) { Vector3 p = ScreenToWorldPoint(new Vector3(s.x, s.y, 1)); return new Ray(transform.position, p - transform.position); }
-		public Ray ViewportPointToRay(Vector3 v) { Vector3 p = ViewportToWorldPoint(new Vector3(v.x, v.y, 1)); return new Ray(transform.position, p - transform.position); }
 	}
 
 	public class Texture : Object {
@@ -54,7 +51,6 @@ namespace UnityEngine {
 		public void Stop() { start = -1; }
 		public void Pause() { start = -1; }
 	}
-	public class Shader : Object { }
 	public class Material : Object {
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		public Material() { }
@@ -124,11 +120,9 @@ namespace UnityEngine {
 		public Mesh mesh { get { if (sharedMesh == null) sharedMesh = new Mesh(); return sharedMesh; } set { sharedMesh = value; } }
 	}
 
-	public enum LightType { Spot, Directional, Point }
 	public class Light : Behaviour {
-		public LightType type = LightType.Point;
 		public Color color = Color.white;
-		public float intensity = 1, range = 10, spotAngle = 30;
+		public float intensity = 1, range = 10;
 	}
 
 	/// <summary>Emits nothing; keeps whether it is playing.</summary>
@@ -198,7 +192,6 @@ namespace UnityEngine {
 			Host.Animations.Add(gameObject.name + ": " + name);
 			return true;
 		}
-		public bool CrossFade(string name) { return Play(name); }
 		public void Stop() { foreach (AnimationState s in states) s.playing = false; }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.playing = false; }
 		internal void Advance(float dt) {
@@ -221,8 +214,6 @@ namespace UnityEngine {
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetTrigger(string name) { parameters[name] = true; }
 	}
 }
 
