@@ -91,8 +91,9 @@ namespace UnityEngine {
 			Starts();
 			Each("Update");
 			Flush();
-			foreach (MonoBehaviour b in Behaviours(false)) foreach (Coroutine c in b.routines.ToList()) Resume(c);
-			foreach (MonoBehaviour b in Behaviours(false)) b.routines.RemoveAll(c => c.done);
+			var running = Behaviours(false);
+			foreach (MonoBehaviour b in running) foreach (Coroutine c in b.routines.ToList()) Resume(c);
+			foreach (MonoBehaviour b in running) b.routines.RemoveAll(c => c.done);
 			Flush();
 			foreach (Animation a in Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Animation>().ToList()) a.Advance(Time.deltaTime);
 			Each("LateUpdate");

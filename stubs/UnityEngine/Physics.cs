@@ -179,9 +179,11 @@ namespace UnityEngine {
 					if (v.magnitude > 0.5f) Host.Send(r.gameObject, "OnCollisionEnter", new Collision { collider = hit, relativeVelocity = v });
 				}
 			}
-			var movers = All().Where(c => c is CharacterController || c.attachedRigidbody != null).ToList();
+			var all = All().ToList();
+			var movers = all.Where(c => c is CharacterController || c.attachedRigidbody != null).ToList();
+			var still = all.Where(c => !c.isTrigger && !movers.Contains(c)).ToList();
 			var now = new HashSet<KeyValuePair<Collider, Collider>>();
-			foreach (Collider t in All().Where(c => c.isTrigger)) foreach (Collider m in t.attachedRigidbody == null ? movers : movers.Concat(All().Where(c => !c.isTrigger && !movers.Contains(c))))
+			foreach (Collider t in all.Where(c => c.isTrigger)) foreach (Collider m in t.attachedRigidbody == null ? movers : movers.Concat(still))
 				if (m != t && m.gameObject != t.gameObject && Overlap(t.bounds, m.bounds)) now.Add(new KeyValuePair<Collider, Collider>(t, m));
 			foreach (var p in touching.Where(p => !now.Contains(p)).ToList()) Pair(p, "OnTriggerExit");
 			foreach (var p in now) Pair(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");

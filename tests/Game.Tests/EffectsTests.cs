@@ -2,11 +2,9 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Rig;
 
 public class EffectsTests : World {
-	static GameObject Child(GameObject parent, string name, params Type[] types) {
-		GameObject g = new GameObject(name, types); g.transform.parent = parent.transform; g.transform.localPosition = Vector3.zero; return g;
-	}
 
 	static HallwayLamp Lamp(string name, Vector3 at) {
 		GameObject ceiling = new GameObject("Ceiling", typeof(MeshRenderer));

@@ -2,9 +2,9 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Rig;
 
 public class ElevatorTests : World {
-	static AudioClip Clip(string name, float length = 1) { return AudioClip.Create(name, (int)(length * 1000), 1, 1000, false); }
 	static string Lines() { return string.Join(" | ", Host.Drawn.Where(d => d.StartsWith("Label"))); }
 
 	/// <summary>A lift: the car ("Elevator") at its height with its floor and trigger, and what the car looks up around it.</summary>

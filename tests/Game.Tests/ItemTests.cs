@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Rig;
 using static UseTests;
 
 /// <summary>Items, the candle, the map and its fog, through Interactions and the dungeon's overlay cameras.</summary>

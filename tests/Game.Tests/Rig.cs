@@ -11,7 +11,7 @@ public static class Rig {
 	/// <summary>The layer of the objects Interactions looks at; the player's masks see it.</summary>
 	public const int UseLayer = 8;
 
-	static AudioClip Clip(string name, float length = 1) { return AudioClip.Create(name, (int)(length * 1000), 1, 1000, false); }
+	public static AudioClip Clip(string name, float length = 1) { return AudioClip.Create(name, (int)(length * 1000), 1, 1000, false); }
 
 	/// <summary>Sets Level, builds the scene's standard contents and what build adds, loads it and runs one frame.</summary>
 	public static GameObject Scene(string scene, int level, Action build = null) {
@@ -39,7 +39,7 @@ public static class Rig {
 		return floor;
 	}
 
-	static GameObject Child(GameObject parent, string name, params Type[] components) {
+	public static GameObject Child(GameObject parent, string name, params Type[] components) {
 		GameObject go = new GameObject(name, components);
 		go.transform.parent = parent.transform;
 		go.transform.localPosition = Vector3.zero;

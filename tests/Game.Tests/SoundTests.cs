@@ -3,13 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Rig;
 
 public class SoundTests : World {
-	static AudioClip Clip(string name, float length = 1) { return AudioClip.Create(name, (int)(length * 1000), 1, 1000, false); }
 	static List<AudioClip> Clips(string prefix) { return Enumerable.Range(1, 3).Select(i => Clip(prefix + i)).ToList(); }
-	static GameObject Child(GameObject parent, string name, params Type[] types) {
-		GameObject g = new GameObject(name, types); g.transform.parent = parent.transform; g.transform.localPosition = Vector3.zero; return g;
-	}
 
 	static AudioSource Music(string scene, int level) {
 		MusicControl m = null;

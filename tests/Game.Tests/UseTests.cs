@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Rig;
 
 /// <summary>Look and use, doors and chests, through Interactions as the player's rig joins it.</summary>
 public class UseTests : World {
-	internal static AudioClip Clip(string n, float len = 1) { return AudioClip.Create(n, (int)(len * 1000), 1, 1000, false); }
 	internal static Texture2D Tex(string n) { return new Texture2D(1, 1) { name = n }; }
 	/// <summary>A usable object as the scenes hold them: a child of something (Interactions reads the hit's parent).</summary>
 	internal static GameObject Part(string name, params Type[] c) { var g = new GameObject(name, c); g.transform.parent = new GameObject("Holder").transform; return g; }
