@@ -1,12 +1,17 @@
 using UnityEngine;
 
+/// <summary>What every overlay class shares: a fade in on one clears what another's finished fade out covers.</summary>
+public abstract class CameraFadeOverlay : MonoBehaviour {
+	internal abstract void ClearFinishedFadeOut();
+}
+
 /// <summary>
 /// A full-screen overlay of one colour drawn over everything. Each class deriving from this
 /// (CameraFade, CameraFade2, CameraFade3, CameraFade4) has its own overlay, so four fades can run
 /// at once. The overlay is made on the first call in a scene and goes with the scene, so a screen
 /// left covered by a fade out is clear again in the next scene.
 /// </summary>
-public class CameraFade<T> : MonoBehaviour where T : CameraFade<T> {
+public class CameraFade<T> : CameraFadeOverlay where T : CameraFade<T> {
 	protected static T overlay;
 	protected Texture2D fadeTexture;
 	protected Color fadeColour;
@@ -19,10 +24,15 @@ public class CameraFade<T> : MonoBehaviour where T : CameraFade<T> {
 
 	/// <summary>
 	/// A fade in starts covered and clears over duration; a fade out goes from clear to the colour
-	/// and stays. Either starts after delay, and replaces the fade this overlay was running.
-	/// onComplete runs once when the fade ends.
+	/// and stays until a fade in starts on any overlay. Either starts after delay, and replaces the
+	/// fade this overlay was running. onComplete runs once when the fade ends.
 	/// </summary>
 	public static void StartAlphaFade(Color colour, bool isFadeIn, float duration, float delay, System.Action onComplete = null) {
+		if (isFadeIn) {
+			foreach (CameraFadeOverlay other in FindObjectsOfType<CameraFadeOverlay>()) {
+				other.ClearFinishedFadeOut();
+			}
+		}
 		if (overlay == null) {
 			GameObject fadeObject = new GameObject(typeof(T).Name);
 			overlay = fadeObject.AddComponent<T>();
@@ -34,6 +44,12 @@ public class CameraFade<T> : MonoBehaviour where T : CameraFade<T> {
 		overlay.fadeDuration = duration;
 		overlay.fadeComplete = onComplete;
 		overlay.fading = true;
+	}
+
+	internal override void ClearFinishedFadeOut() {
+		if (!fading && startAlpha == 0) {
+			alpha = 0;
+		}
 	}
 
 	void Awake() {

@@ -43,8 +43,8 @@ public class FilmProjector : MonoBehaviour {
     public void projectorSwitch () {
 
         // The projector counts as running when its audio is playing; any call while it is running,
-        // or with no film found, goes to the off branch.
-        if (GetComponent<AudioSource>().isPlaying == false && (PlayerPrefs.GetInt("Level4Film") == 1 || PlayerPrefs.GetInt("Level5Film") == 1)) {
+        // or without the film of the floor below (floor 4's on level 5, floor 5's on level 6), goes to the off branch.
+        if (GetComponent<AudioSource>().isPlaying == false && ((PlayerPrefs.GetInt("Level") == 5 && PlayerPrefs.GetInt("Level4Film") == 1) || (PlayerPrefs.GetInt("Level") == 6 && PlayerPrefs.GetInt("Level5Film") == 1))) {
 
                 // The first call with film only fits the reel; since fitReel is set at the end of
                 // this block, the next call turns the projector on.

@@ -16,6 +16,13 @@ public class QuitGame : MonoBehaviour {
 		}
 	}
 
+	// The pause belongs to this scene's menu: a load while it is open leaves the next scene running.
+	void OnDestroy() {
+		if (exitMenu) {
+			Time.timeScale = 1;
+		}
+	}
+
 	void OnGUI() {
 		if (exitMenu) {
 			// Above the fades, so the menu shows even on a black screen.

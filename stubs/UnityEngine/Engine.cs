@@ -63,7 +63,7 @@ namespace UnityEngine {
 		}
 		public static void LoadLevel(int index) { Host.pendingLevel = index; }
 		public static AsyncOperation LoadLevelAsync(int index) { Host.pendingAsync = new AsyncOperation { level = index }; return Host.pendingAsync; }
-		public static void Quit() { Host.QuitRequested = true; Host.Print("[app] quit"); }
+		public static void Quit() { PlayerPrefs.Save(); Host.QuitRequested = true; Host.Print("[app] quit"); }
 	}
 
 	/// <summary>Kept in a file, "playerprefs.txt" in Application.persistentDataPath; Save writes it.</summary>

@@ -70,6 +70,13 @@ public class HotelTests : World {
 		});
 		Q.enabled = false; T.enabled = false;
 	}
+	static void Projector() {
+		O("Cinema/Projector Screen", typeof(MeshRenderer));
+		Transform p = O("Cinema/Projector", typeof(AudioSource), typeof(FilmProjector), typeof(Animation)).transform;
+		p.GetComponent<AudioSource>().loop = true;
+		O(p, "Projector Spotlight", typeof(Light), typeof(AudioSource)); O(p, "Projector Spotlight/Cone", typeof(MeshRenderer)); O(p, "Projector Spotlight/Dust", typeof(ParticleSystem));
+		foreach (string r in new[] { "Reel 01/a", "Reel 02/a", "Mesh/Film Group/a" }) O(p, r, typeof(MeshRenderer));
+	}
 	static void Click(GameObject g) { Rig.InFront(g); Input.Hold("Fire1"); Host.Step(); Input.Release("Fire1"); Host.Step(); g.transform.position = new Vector3(0, 90, 0); }
 	static void Go(float x) { Rig.Player.transform.position = new Vector3(x, 1.1f, 0); Host.Step(2); }
 	static bool LiftFree { get { return GameObject.Find("Elevator Door").GetComponent<Collider>().enabled; } }
@@ -176,11 +183,7 @@ public class HotelTests : World {
 		for (int seed = 1; seed <= 10; seed++) {
 			UnityEngine.Random.seed = seed;
 			Hotel(5, () => {
-				O("Cinema/Projector Screen", typeof(MeshRenderer));
-				Transform p = O("Cinema/Projector", typeof(AudioSource), typeof(FilmProjector), typeof(Animation)).transform;
-				p.GetComponent<AudioSource>().loop = true;
-				O(p, "Projector Spotlight", typeof(Light), typeof(AudioSource)); O(p, "Projector Spotlight/Cone", typeof(MeshRenderer)); O(p, "Projector Spotlight/Dust", typeof(ParticleSystem));
-				foreach (string r in new[] { "Reel 01/a", "Reel 02/a", "Mesh/Film Group/a" }) O(p, r, typeof(MeshRenderer));
+				Projector();
 				O("House/Projector Camera/Film", typeof(MeshRenderer)).GetComponent<Renderer>().material.mainTexture = new MovieTexture { duration = 30 };
 				O("House/Set").SetActive(false);
 			});
@@ -200,6 +203,21 @@ public class HotelTests : World {
 		Assert.True(Active("House/Set") && GameObject.Find("Cinema/Projector Screen").GetComponent<Renderer>().enabled);
 		Assert.Equal(1, PlayerPrefs.GetInt("Level5Scare"));
 		Assert.True(LiftFree);
+	}
+
+	[Fact]
+	public void FloorSixProjectorTakesOnlyTheFloorFiveFilm() {
+		PlayerPrefs.SetInt("Level4Film", 1);
+		foreach (int film in new[] { 0, 1 }) {
+			PlayerPrefs.SetInt("Level5Film", film); PlayerPrefs.SetInt("Level6Scare", 0);
+			Hotel(6, () => { Projector(); O("Ghost Hallway/Ghost").SetActive(false); });
+			Host.Run(7.5f);
+			Click(GameObject.Find("Cinema/Projector"));
+			Click(GameObject.Find("Cinema/Projector"));
+			Assert.Equal(film == 0, Q.foundNotes.Contains("There must be some film lying around..."));
+			Assert.Equal(film, PlayerPrefs.GetInt("Level6Scare"));
+			Assert.Equal(film == 1, Active("Ghost Hallway/Ghost"));
+		}
 	}
 
 	[Fact]

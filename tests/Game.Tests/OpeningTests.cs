@@ -10,12 +10,15 @@ public class OpeningTests : World {
 		Host.Scene("Intro", () => new GameObject("Intro").AddComponent<IntroScene>());
 		Host.Load(5);
 		var screens = new List<string>();
+		bool logoFading = false;
 		Host.RunUntil(() => {
 			string s = Host.Drawn.Any(d => d.Contains("Warning")) ? "warning" : Host.Drawn.Any(d => d.StartsWith("Box \"\"")) ? "logo" : null;
 			if (s != null && screens.LastOrDefault() != s) screens.Add(s);
+			if (Math.Abs(Time.time - 7.5f) < 0.01f) logoFading = s == "logo" && new[] { "CameraFade", "CameraFade2", "CameraFade3", "CameraFade4" }.All(o => Alpha(o) < 1);
 			return Application.loadedLevel == 0;
 		}, 13);
 		Assert.Equal(new[] { "warning", "logo" }, screens);
+		Assert.True(logoFading);
 		Assert.Equal("Title", Application.loadedLevelName);
 		Assert.InRange(Time.time, 11.9f, 12.1f);
 	}
@@ -45,6 +48,7 @@ public class OpeningTests : World {
 		Assert.Equal(1, called);
 		Host.Run(1);
 		Assert.Equal(1, called);
+		Assert.Equal(1, Alpha("CameraFade2"));
 		// A new call replaces the running fade; duration 0 sets it at once.
 		CameraFade2.StartAlphaFade(Color.black, true, 0, 0);
 		Host.Step();

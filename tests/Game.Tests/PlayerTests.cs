@@ -249,8 +249,25 @@ public class PlayerTests : World {
 		Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
 
 		Tap("escape");
+		PlayerPrefs.SetInt("totalDeaths", 7);
+		PlayerPrefs.Save();
+		GameStats.ResetStats();
 		GUI.Click("Quit");
 		Host.Step();
 		Assert.True(Host.QuitRequested);
+		Host.Reset();
+		Assert.Equal(0, PlayerPrefs.GetInt("totalDeaths"));
+	}
+
+	[Fact]
+	public void ALoadWhileThePauseMenuIsOpenLeavesTheNextSceneRunning() {
+		Rig.Scene("Dungeon", 2, () => new GameObject("Music Control", typeof(AudioSource), typeof(MusicControl)));
+		Host.Run(1);
+		Rig.Player.GetComponent<Health>().Attack(100);
+		Assert.True(Host.RunUntil(() => MusicControl.volDown, 20));
+		Tap("escape");
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Host.RunUntil(() => Application.loadedLevel == 6, 20));
+		Assert.Equal(1, Time.timeScale);
 	}
 }
