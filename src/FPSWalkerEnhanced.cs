@@ -186,8 +186,8 @@ public class FPSWalkerEnhanced : MonoBehaviour {
             // So if the above raycast didn't catch anything, raycast down from the stored ControllerColliderHit point instead
             else{
                 // The ray starts one unit above the stored contact point so it still hits the
-                // surface the controller was touching; its result is not checked, so hit keeps its
-                // last value if nothing is found.
+                // surface the controller was touching; its result is not checked, so hit is empty
+                // (no collider) if nothing is found.
                 Physics.Raycast(contactPoint + Vector3.up, -Vector3.up, out hit);
                 if (Vector3.Angle(hit.normal, Vector3.up) > slideLimit)
                     flagSlide = true;
@@ -246,6 +246,7 @@ public class FPSWalkerEnhanced : MonoBehaviour {
                 // A value of 1000 needs that many physics steps with the jump button released
                 // before a jump, which in practice blocks jumping until stamina is full again.
                 antiBunnyHopFactor = 1000;
+                jumpTimer = 0;
                 if (PlayerPrefs.GetInt("tutorial3") == 0) {
 
                     GameManager.GetComponent<TextDisplay> ().foundNotes.Add("Don't forget to save your stamina");
@@ -306,7 +307,7 @@ public class FPSWalkerEnhanced : MonoBehaviour {
             #region can player slide
 
             // If sliding (and it's allowed), or if we're on an object tagged "Slide", get a vector pointing down the slope we're on
-            if ((flagSlide && slideWhenOverSlopeLimit) || (slideOnTaggedObjects && hit.collider.tag == "Slide")) {
+            if ((flagSlide && slideWhenOverSlopeLimit) || (slideOnTaggedObjects && hit.collider != null && hit.collider.tag == "Slide")) {
                 Vector3 hitNormal = hit.normal;
                 // Flipping the normal's y and then orthonormalizing against the normal gives a
                 // unit vector pointing down the slope.

@@ -42,6 +42,7 @@ public class GameStats : MonoBehaviour
         {
             //If at 0 on load, change it to infinity
             PlayerPrefs.SetFloat("quickestDungeonTime", Mathf.Infinity);
+            quickestDungeonTime = Mathf.Infinity;
         }
         else
         {
@@ -53,6 +54,7 @@ public class GameStats : MonoBehaviour
         {
             //If at 0 on load, change it to infinity
             PlayerPrefs.SetFloat("quickestDeathTime", Mathf.Infinity);
+            quickestDeathTime = Mathf.Infinity;
         }
         else
         {

@@ -25,7 +25,7 @@ public class SmoothMouseLook : MonoBehaviour
 
 	public float maximumY = 60f;
 
-	public bool lockCursor;
+	public bool lockCursor = true;
 
 	private float rotationX;
 
@@ -111,9 +111,6 @@ public class SmoothMouseLook : MonoBehaviour
 			Cursor.lockState = CursorLockMode.None;
 			Cursor.visible = true;
 		}
-		// The cursor ends locked and hidden whatever lockCursor is set to.
-		Cursor.lockState = CursorLockMode.Locked;
-		Cursor.visible = false;
 	}
 
 	/// <summary>

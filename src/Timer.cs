@@ -352,7 +352,7 @@ public class Timer : MonoBehaviour {
 	void OnGUI () {	
 		if(!RandomScare.randomScareInProgress) {					
 			if (startTimer && !hellmode && !GameObject.Find("Game Manager").GetComponent<QuitGame>().exitMenu) {
-				if (Application.loadedLevelName == "Dungeon" && PlayerPrefs.GetInt("Level") == 4 || PlayerPrefs.GetInt("Level") == 5) {					
+				if (Application.loadedLevelName == "Dungeon" && (PlayerPrefs.GetInt("Level") == 4 || PlayerPrefs.GetInt("Level") == 5)) {					
 					// When the display reaches 0:00, the player takes 100 damage and is flagged
 					// with timerDeath. OnGUI runs several times per frame, so this repeats for as
 					// long as the display reads 0:00.

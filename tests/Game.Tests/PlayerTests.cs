@@ -59,6 +59,9 @@ public class PlayerTests : World {
 		Assert.True(Host.RunUntil(() => GameStats.totalBreath == 2, 13));
 		Host.Step();
 		Assert.False(Shows("Don't forget"));
+		// Over 20 s since the last jump: still no jump while tired.
+		Tap("Jump");
+		Assert.Equal(0, GameStats.totalJump);
 		Assert.Equal(1, PlayerPrefs.GetInt("tutorial3"));
 
 		Input.Release("Run"); Input.SetAxis("Vertical", 0);
@@ -81,6 +84,13 @@ public class PlayerTests : World {
 		Assert.Equal(30, p.transform.eulerAngles.y, 1);
 		Assert.Equal(300, Rig.Camera.localEulerAngles.x, 1);
 		Assert.Equal(0, Rig.Camera.localEulerAngles.y, 1);
+		// The look locks and hides the cursor; one set not to lock it frees it.
+		Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+		Assert.False(Cursor.visible);
+		new GameObject("Look").AddComponent<SmoothMouseLook>().lockCursor = false;
+		Host.Step();
+		Assert.Equal(CursorLockMode.None, Cursor.lockState);
+		Assert.True(Cursor.visible);
 	}
 
 	[Fact]

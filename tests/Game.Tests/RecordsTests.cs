@@ -70,10 +70,13 @@ public class RecordsTests : World {
 		Assert.Equal(new[] { 2, 1, 1 }, new[] { GameStats.totalDeaths, GameStats.totalJump, GameStats.totalContinues });
 		Assert.Equal(float.PositiveInfinity, PlayerPrefs.GetFloat("quickestDeathTime"));
 
+		PlayerPrefs.SetFloat("quickestDungeonTime", 60); PlayerPrefs.SetFloat("quickestDeathTime", 30);
+		Host.Load(0); Host.Step();
 		GameStats.ResetStats();
 		Host.Load(0); Host.Step();
 		Assert.Equal(new[] { 0, 0, 0 }, new[] { GameStats.totalDeaths, GameStats.totalJump, GameStats.totalContinues });
 		Assert.Equal(float.PositiveInfinity, PlayerPrefs.GetFloat("quickestDungeonTime"));
+		Assert.Equal(new[] { float.PositiveInfinity, float.PositiveInfinity }, new[] { GameStats.quickestDungeonTime, GameStats.quickestDeathTime });
 	}
 
 	[Fact]
