@@ -584,10 +584,10 @@ public class Elevator : MonoBehaviour {
 	}
 
 	public void Exit () {
-		// Levels 1 to 3 need the artifact. Levels 4 to 7 and 100 do not. Every level needs the
-		// wheel to be unlocked. Levels 8 and 9 never pass this check and always get a message
+		// Levels 1 to 3, 6 and 7 need the artifact. Levels 4, 5 and 100 do not. Every level needs
+		// the wheel to be unlocked. Levels 8 and 9 never pass this check and always get a message
 		// instead.
-		if ((Inventory.artifact == 1 && (PlayerPrefs.GetInt ("Level") == 1 || PlayerPrefs.GetInt ("Level") == 2 || PlayerPrefs.GetInt ("Level") == 3) || (PlayerPrefs.GetInt ("Level") == 4 || PlayerPrefs.GetInt ("Level") == 5 || PlayerPrefs.GetInt ("Level") == 6 || PlayerPrefs.GetInt ("Level") == 7 || PlayerPrefs.GetInt ("Level") == 100)) && transform.FindChild("Elevator Wheel Group").gameObject.GetComponentInChildren<ElevatorSwitch>().unlocked)
+		if ((Inventory.artifact == 1 && (PlayerPrefs.GetInt ("Level") == 1 || PlayerPrefs.GetInt ("Level") == 2 || PlayerPrefs.GetInt ("Level") == 3 || PlayerPrefs.GetInt ("Level") == 6 || PlayerPrefs.GetInt ("Level") == 7) || (PlayerPrefs.GetInt ("Level") == 4 || PlayerPrefs.GetInt ("Level") == 5 || PlayerPrefs.GetInt ("Level") == 100)) && transform.FindChild("Elevator Wheel Group").gameObject.GetComponentInChildren<ElevatorSwitch>().unlocked)
 		{
 			StartCoroutine (elevatorExitDown());
 		}

@@ -142,4 +142,13 @@ public class ElevatorCollision : MonoBehaviour
 
 
 	}    
+
+	// Stairs that leave the trigger start their five flips afresh.
+	void OnTriggerExit(Collider other)
+	{
+		if(other.gameObject.name == "Stairs Border")
+		{
+			rotateCount = 0;
+		}
+	}
 }

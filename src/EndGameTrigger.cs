@@ -24,15 +24,15 @@ public class EndGameTrigger : MonoBehaviour
 			if(transform.transform.name == "End Game Trigger02")
 			{
 				MusicControl.volDown = true;
-                // Only the mist trigger sets triggerOnce; this one can start the fade and the
-                // level 4 load on each enter.
+                // Only the mist and note triggers set triggerOnce; this one can start the fade
+                // and the level 4 load on each enter.
                 CameraFade2.StartAlphaFade( Color.black, false, 10f, 1, () => { Application.LoadLevel(4); } ); 
 			}
 
 			if(transform.transform.name == "End Game Trigger03")
 			{
-				// Adds the note again on every enter.
 				GameObject.Find("Game Manager").GetComponent<QueryDisplay>().foundNotes.Add("It can't be...");
+				triggerOnce = true;
 			}
 		}
 	}

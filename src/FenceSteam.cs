@@ -17,13 +17,12 @@ public class FenceSteam : MonoBehaviour {
 
             HeartRate.heartShock = true;
 
-            // inProgress is cleared only when the steam starts. If the check above fails, it stays
-            // true and OnTriggerStay will not try again.
-            inProgress = false;
             // The next burst can only happen once another component brings this timer back to
             // exactly 0.
             Camera.main.transform.GetComponentInParent<Interactions>().fenceSteamTimer = Random.Range(180.0f, 240.0f);
         }
+        // Cleared even when the check above fails, so OnTriggerStay tries again.
+        inProgress = false;
 	}
 
     void OnTriggerStay(Collider other) {

@@ -66,7 +66,7 @@ public class HorrorPainting : MonoBehaviour
 				transform.parent.parent.GetComponent<AudioSource> ().Pause();
 			}
 			transform.parent.parent.GetComponent<AudioSource> ().volume = GetComponent<AudioSource> ().volume;
-			transform.parent.parent.FindChild ("Point light").GetComponent<Light> ().intensity = GetComponent<AudioSource> ().volume /8;
+			transform.parent.parent.FindChild ("Point light").GetComponent<Light> ().intensity = GetComponent<AudioSource> ().volume *8;
 			transform.parent.parent.FindChild ("Particle System").GetComponent<ParticleSystem> ().Stop ();
 		}
 

@@ -1802,9 +1802,7 @@ public class Interactions : MonoBehaviour {
 			{
 			child.GetComponent<Rigidbody>().isKinematic = false;
 			child.GetComponent<Rigidbody>().useGravity = true;   
-			// The force scales with the world-space point under the mouse, so its direction and
-			// strength depend on where that point lies.
-			child.GetComponent<Rigidbody>().AddForce(mousePos*4); 
+			child.GetComponent<Rigidbody>().AddExplosionForce (50.0f, Camera.main.transform.position, 50.0f); 
 			}
 			
 			Camera.main.GetComponent<Shake>().shake = 0.8f; 

@@ -111,6 +111,12 @@ public class MeshMerger : MonoBehaviour {
 		m.triangles= tris;
 		m.bindposes = bindPoses;
 		
+		// An object holds one renderer, so this object's own gives way to the skinned one.
+		if(GetComponent<MeshRenderer>())
+		{
+			DestroyImmediate(GetComponent<MeshRenderer>());
+		}
+		
 		var cur = this.gameObject.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
 		cur.sharedMesh = m;
 		cur.bones =bones;

@@ -85,6 +85,8 @@ namespace UnityEngine {
 		public Component[] GetComponentsInChildren(Type t) { return GetComponentsInChildren<Component>().Where(c => t.IsInstanceOfType(c)).ToArray(); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type t) {
+			// As in Unity, an object holds one renderer: adding a second fails and answers null.
+			if (typeof(Renderer).IsAssignableFrom(t) && GetComponent<Renderer>() != null) { Debug.LogError("Can't add component '" + t.Name + "' to " + name + " because it conflicts with the existing '" + GetComponent<Renderer>().GetType().Name + "' derived component!"); return null; }
 			Component c = (Component)Activator.CreateInstance(t);
 			Host.Attach(this, c);
 			Host.Added(c);

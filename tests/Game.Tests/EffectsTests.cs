@@ -85,7 +85,7 @@ public class EffectsTests : World {
 
 	[Fact]
 	public void ScrollingFlipBookBeachballMergedMeshAndFixedFollow() {
-		Renderer scroll = null, book = null; GameObject ball = null, merged = null, follow = null;
+		Renderer scroll = null, book = null; GameObject ball = null, merged = null, own = null, follow = null;
 		Rig.Scene("Dungeon", 3, () => {
 			scroll = new GameObject("Water", typeof(MeshRenderer), typeof(TextureRotate)).GetComponent<Renderer>();
 			TextureSwapAnimator sw = new GameObject("Screen", typeof(MeshRenderer)).AddComponent<TextureSwapAnimator>();
@@ -102,8 +102,11 @@ public class EffectsTests : World {
 				part.GetComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { Vector3.zero, Vector3.right, Vector3.up }, normals = new Vector3[3], uv = new Vector2[3], triangles = new[] { 0, 1, 2 } };
 				part.GetComponent<Renderer>().sharedMaterial = new Material { name = "mat" + k };
 			}
+			own = new GameObject("Own", typeof(MeshFilter), typeof(MeshRenderer), typeof(MeshMerger));
+			own.GetComponent<MeshFilter>().mesh = new Mesh { vertices = new Vector3[3], normals = new Vector3[3], uv = new Vector2[3], triangles = new[] { 0, 1, 2 } };
 			follow = new GameObject("Follow", typeof(FollowPlayer));
 		});
+		Assert.Equal(new[] { 0, 1, 2 }, own.GetComponent<SkinnedMeshRenderer>().sharedMesh.triangles); // its own renderer gives way
 		SkinnedMeshRenderer skin = merged.GetComponent<SkinnedMeshRenderer>();
 		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, skin.sharedMesh.triangles);
 		Assert.Equal(new[] { 0, 0, 0, 1, 1, 1 }, skin.sharedMesh.boneWeights.Select(w => w.boneIndex0));
