@@ -464,7 +464,7 @@ public class DeadSkeletonAI : MonoBehaviour {
 
 			// && binds tighter than ||, so blade01 ahead stops movement on its own, regardless of
 			// the door terms.
-			if(hit.collider.name == "Door" && distDoor <= 1 && (hit.collider.gameObject.transform.GetComponent<Animation>().IsPlaying("metal-door-open") || hit.collider.gameObject.transform.GetComponent<Animation>().IsPlaying("metal-door-close")) || hit.collider.transform.parent.transform.name == "blade01")
+			if(hit.collider.name == "Door" && distDoor <= 1 && (hit.collider.gameObject.transform.GetComponent<Animation>().IsPlaying("metal-door-open") || hit.collider.gameObject.transform.GetComponent<Animation>().IsPlaying("metal-door-close")) || hit.collider.transform.parent != null && hit.collider.transform.parent.transform.name == "blade01")
 			{
 				GetComponent<AIPath>().canMove = false;
 				anim.SetBool("Walk", false);

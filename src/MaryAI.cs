@@ -106,8 +106,7 @@ public class MaryAI : MonoBehaviour {
             hitDamage = 100;
         }
 
-        // Both countdowns start full here and are refilled only when the enemy despawns through
-        // the timeout branch.
+        // Both countdowns start full here and are refilled each time the enemy despawns.
         timeout = timeoutValue;
         searchTimer = searchTimerValue;
 
@@ -142,7 +141,7 @@ public class MaryAI : MonoBehaviour {
         // Within 1.2 units of a live player while agro, pick a random attack; Random.Range with
         // ints excludes 6, so only actions 2 to 5, and the collider is turned off during the
         // attack.
-        if (dist <= 1.2f && agro && !Camera.main.transform.GetComponentInParent<Health>().dead && !attack) {
+        if (dist <= 1.2f && agro && !Camera.main.transform.GetComponentInParent<Health>().dead) {
             maryAction = Random.Range(2, 6);
             GetComponent<CharacterController>().GetComponent<Collider>().enabled = false;
         } else {
@@ -217,7 +216,7 @@ public class MaryAI : MonoBehaviour {
             
 
         ray = new Ray(transform.position, maryCam.transform.forward);
-        Debug.DrawLine(ray.origin, ray.direction * 1000.0f);
+        Debug.DrawLine(ray.origin, ray.origin + ray.direction * 1000.0f);
 
         // Clamps the build-up; once it passes runningAgro seconds of sighting the player, the
         // enemy switches to running.
@@ -262,12 +261,14 @@ public class MaryAI : MonoBehaviour {
 
             } else {
 
-                // Counts down only on frames where the ray hits something other than a visible
-                // player; a ray that hits nothing leaves agroTimer unchanged.
+                // Counts down on frames where the ray hits something other than a visible player,
+                // and below on frames where it hits nothing.
                 agroTimer -= 1.0f * Time.deltaTime;
 
             }
 
+        } else {
+            agroTimer -= 1.0f * Time.deltaTime;
         }
 
         if (agroTimer <= 0.0f) {
@@ -285,6 +286,8 @@ public class MaryAI : MonoBehaviour {
             AlertControl.alert = false;
             HeartRate.heartFast = false;
             transform.gameObject.SetActive(false);
+            timeout = timeoutValue;
+            searchTimer = searchTimerValue;
             awake = (Random.value > 0.5f);
             searchOnce = false;
         }
@@ -328,7 +331,7 @@ public class MaryAI : MonoBehaviour {
             // Stands still while a door swings or when facing an object whose parent is named
             // blade01.
             if (hit.collider.name == "Door" && (hit.collider.gameObject.transform.GetComponent<Animation>().IsPlaying("metal-door-open") || hit.collider.gameObject.transform.GetComponent<Animation>().IsPlaying("metal-door-close")) ||
-                hit.collider.transform.parent.transform.name == "blade01") {
+                hit.collider.transform.parent != null && hit.collider.transform.parent.transform.name == "blade01") {
                 maryAction = 0;
             }
 
@@ -336,7 +339,7 @@ public class MaryAI : MonoBehaviour {
             // point, and the wall collider is disabled so this fires only once.
             if (hit.collider.transform.name == "BrickWall") {
 
-                Vector3 forward = transform.FindChild("Camera").GetComponent<Camera>().ScreenToWorldPoint(Vector3.forward);
+                Vector3 forward = transform.FindChild("Camera").forward;
 
                 foreach (Transform brick in hit.collider.transform) {
                     brick.GetComponent<Rigidbody>().isKinematic = false;
@@ -503,6 +506,8 @@ public class MaryAI : MonoBehaviour {
             MusicControl.musicUp = true;
             MusicControl.musicDown = false;
             transform.gameObject.SetActive(false);
+            timeout = timeoutValue;
+            searchTimer = searchTimerValue;
             awake = (Random.value > 0.5f);
             searchOnce = false;
         }

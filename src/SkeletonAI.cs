@@ -72,7 +72,7 @@ public class SkeletonAI : MonoBehaviour {
 
 		// Stepping below zero is pinned back to exactly 0, because the wake and shock checks
 		// compare shockTimer == 0.
-		if(shockTimer >= 0){
+		if(shockTimer > 0){
 			shockTimer -= 1*Time.deltaTime;
 		}else{
 		shockTimer = 0;
@@ -100,9 +100,9 @@ public class SkeletonAI : MonoBehaviour {
 		{
 			// True when player and skeleton local yaws differ by under 30 degrees. It is only
 			// refreshed while awake and within 6 units, and otherwise keeps its last value.
-			if(Camera.main.transform.parent.localEulerAngles.y < transform.localEulerAngles.y + 30.0f)
+			if(Mathf.Repeat(Camera.main.transform.parent.localEulerAngles.y - transform.localEulerAngles.y + 180.0f, 360.0f) - 180.0f < 30.0f)
 			{
-				if(Camera.main.transform.parent.localEulerAngles.y > transform.localEulerAngles.y - 30.0f)
+				if(Mathf.Repeat(Camera.main.transform.parent.localEulerAngles.y - transform.localEulerAngles.y + 180.0f, 360.0f) - 180.0f > -30.0f)
 				{
 
 					angleMatch = true;

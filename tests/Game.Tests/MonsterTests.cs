@@ -71,6 +71,7 @@ public class MonsterTests : World {
 			alarm = new GameObject("Alert", typeof(AudioSource), typeof(AlertControl)).GetComponent<AudioSource>();
 			alarm.clip = Clips("alert", 10)[0];
 		});
+		Rig.Player.transform.parent = null;
 		Assert.True(Host.RunUntil(() => mary.blocked && mary.maryAction == 7, 10));
 		Assert.False(door.open);
 		Assert.True(Host.RunUntil(() => door.open && !mary.blocked, 3));
@@ -83,7 +84,9 @@ public class MonsterTests : World {
 		Assert.True(alarm.isPlaying && mary.GetComponent<AudioSource>().isPlaying && MusicControl.musicDown);
 		Assert.True(Host.RunUntil(() => health.health < 100, 3));
 		Assert.InRange(mary.maryAction, 2, 5);
+		Assert.False(Host.RunUntil(() => mary.maryAction < 2, 0.5f));
 		Assert.True(Host.RunUntil(() => health.dead, 5));
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("System.NullReferenceException"));
 	}
 
 	[Fact]
@@ -114,6 +117,26 @@ public class MonsterTests : World {
 		Look(180);
 		Assert.False(mary.gameObject.activeSelf);
 		Assert.True(MusicControl.musicUp && !AlertControl.alert);
+		GameObject spikes = TrapTests.Used(new GameObject("Spikes"), new Vector3(0, 1, 3), new Vector3(2, 2, 0.2f));
+		Rig.Player.GetComponent<FPSWalkerEnhanced>().onStairs = false;
+		Look(180);
+		mary.gameObject.SetActive(true);
+		mary.searchTimer = 0.1f;
+		Assert.True(Host.RunUntil(() => !mary.gameObject.activeSelf, 5));
+		spikes.SetActive(false);
+		Look(180);
+		mary.gameObject.SetActive(true);
+		Host.Step();
+		Assert.True(mary.gameObject.activeSelf);
+		Look(180);
+		Assert.True(Host.RunUntil(() => AlertControl.alert, 5));
+		Rig.Player.GetComponent<FPSWalkerEnhanced>().onStairs = true;
+		mary.searchTimer = 0.1f;
+		Look(180);
+		Input.SetAxis("Vertical", 1);
+		Host.Run(1);
+		Input.SetAxis("Vertical", 0);
+		Assert.True(Host.RunUntil(() => !mary.gameObject.activeSelf, 12));
 	}
 
 	static DeadSkeletonAI DeadSkeleton(float x, float z, float speed) {
@@ -143,6 +166,7 @@ public class MonsterTests : World {
 			second = DeadSkeleton(1.2f, 2.5f, 0.5f);
 			first.listening = second.listening = true;
 		});
+		Rig.Player.transform.parent = null;
 		Host.Run(1);
 		Assert.False(Anim(first, "Scare") || Anim(second, "Scare"));
 		Use.deadSkeletonTimer = 0;
@@ -164,6 +188,7 @@ public class MonsterTests : World {
 		Assert.Equal(65, first.health);
 		Host.Run(5);
 		Assert.Equal(65, health.health);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("System.NullReferenceException"));
 	}
 
 	[Fact]
