@@ -402,14 +402,14 @@ public class MaryAI : MonoBehaviour {
                 // Half damage is applied on every frame of the attack; the full hit below lands
                 // once when the Hit curve passes 0.8.
                 Camera.main.transform.GetComponentInParent<Health>().Attack(hitDamage / 2);
-                // attack gates the full hit to one per swing, and a landed hit ends the running
-                // state.
+                // attack gates the full hit to one per swing (cleared once the curve falls), and a
+                // landed hit ends the running state.
                 if (anim.GetFloat("Hit") > 0.8f && !attack) {
                     attack = true;
                     Camera.main.transform.GetComponentInParent<Health>().Attack(hitDamage);
                     running = false;
                     runningTimer = 0.0f;
-                } else {
+                } else if (anim.GetFloat("Hit") <= 0.8f) {
                     attack = false;
                 }
                 break;
@@ -428,7 +428,7 @@ public class MaryAI : MonoBehaviour {
                     Camera.main.transform.GetComponentInParent<Health>().Attack(hitDamage);
                     running = false;
                     runningTimer = 0.0f;
-                } else {
+                } else if (anim.GetFloat("Hit") <= 0.8f) {
                     attack = false;
                 }
                 break;
@@ -447,7 +447,7 @@ public class MaryAI : MonoBehaviour {
                     Camera.main.transform.GetComponentInParent<Health>().Attack(hitDamage);
                     running = false;
                     runningTimer = 0.0f;
-                } else {
+                } else if (anim.GetFloat("Hit") <= 0.8f) {
                     attack = false;
                 }
                 break;
@@ -466,7 +466,7 @@ public class MaryAI : MonoBehaviour {
                     Camera.main.transform.GetComponentInParent<Health>().Attack(hitDamage);
                     running = false;
                     runningTimer = 0.0f;
-                } else {
+                } else if (anim.GetFloat("Hit") <= 0.8f) {
                     attack = false;
                 }
                 break;

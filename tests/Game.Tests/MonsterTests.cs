@@ -84,7 +84,9 @@ public class MonsterTests : World {
 		Assert.True(alarm.isPlaying && mary.GetComponent<AudioSource>().isPlaying && MusicControl.musicDown);
 		Assert.True(Host.RunUntil(() => health.health < 100, 3));
 		Assert.InRange(mary.maryAction, 2, 5);
-		Assert.False(Host.RunUntil(() => mary.maryAction < 2, 0.5f));
+		Host.Step(2);
+		mary.running = true; // a second full hit in the same swing would end it
+		Assert.False(Host.RunUntil(() => mary.maryAction < 2 || !mary.running, 0.5f));
 		Assert.True(Host.RunUntil(() => health.dead, 5));
 		Assert.DoesNotContain(Host.Log, l => l.StartsWith("System.NullReferenceException"));
 	}
