@@ -100,9 +100,10 @@ public class SkeletonAI : MonoBehaviour {
 		{
 			// True when player and skeleton local yaws differ by under 30 degrees. It is only
 			// refreshed while awake and within 6 units, and otherwise keeps its last value.
-			if(Mathf.Repeat(Camera.main.transform.parent.localEulerAngles.y - transform.localEulerAngles.y + 180.0f, 360.0f) - 180.0f < 30.0f)
+			float yawDifference = Mathf.Repeat(Camera.main.transform.parent.localEulerAngles.y - transform.localEulerAngles.y + 180.0f, 360.0f) - 180.0f;
+			if(yawDifference < 30.0f)
 			{
-				if(Mathf.Repeat(Camera.main.transform.parent.localEulerAngles.y - transform.localEulerAngles.y + 180.0f, 360.0f) - 180.0f > -30.0f)
+				if(yawDifference > -30.0f)
 				{
 
 					angleMatch = true;
