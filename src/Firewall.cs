@@ -17,14 +17,14 @@ public class Firewall : MonoBehaviour
         {
             // The integer Range excludes its maximum, so the wait is 15 to 24 seconds. It is
             // chosen once, so every cycle of this object uses the same wait.
-            randomWait = (int)Random.Range(15, 25);
+            randomWait = Random.Range(15, 25);
         }
 
         //Random wait in limbo
         if (Application.loadedLevelName == "Limbo")
         {
             // Likewise 10 to 19 seconds in limbo.
-            randomWait = (int)Random.Range(10, 20);
+            randomWait = Random.Range(10, 20);
         }
 
         //Firewalls begin if they are not LimboFirewall
