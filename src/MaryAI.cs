@@ -335,8 +335,8 @@ public class MaryAI : MonoBehaviour {
                 maryAction = 0;
             }
 
-            // Brick wall: every child brick becomes a falling rigidbody pushed along the derived
-            // point, and the wall collider is disabled so this fires only once.
+            // Brick wall: every child brick becomes a falling rigidbody pushed along the eye
+            // camera's forward, and the wall collider is disabled so this fires only once.
             if (hit.collider.transform.name == "BrickWall") {
 
                 Vector3 forward = transform.FindChild("Camera").forward;
