@@ -49,10 +49,10 @@ public class SmoothMouseLook : MonoBehaviour
 			
 			this.rotationX = SmoothMouseLook.ClampAngle(this.rotationX, this.minimumX, this.maximumX);
 			this.rotationY = SmoothMouseLook.ClampAngle(this.rotationY, this.minimumY, this.maximumY);
-			Quaternion quaternion = Quaternion.AngleAxis(this.rotationX, Vector3.up);
+			Quaternion xQuaternion = Quaternion.AngleAxis(this.rotationX, Vector3.up);
 			// Pitch turns this transform, while yaw turns the player object instead.
-			Quaternion quaternion2 = Quaternion.AngleAxis(this.rotationY, -Vector3.right);
-			base.transform.localRotation = this.originalRotation * quaternion2;
+			Quaternion yQuaternion = Quaternion.AngleAxis(this.rotationY, -Vector3.right);
+			base.transform.localRotation = this.originalRotation * yQuaternion;
 			if(thePlayer == null)
 			{
 				
@@ -66,7 +66,7 @@ public class SmoothMouseLook : MonoBehaviour
 				}
 			}
 			
-			thePlayer.transform.localRotation = this.originalRotation * quaternion;
+			thePlayer.transform.localRotation = this.originalRotation * xQuaternion;
 		}
 		else
 		{
@@ -77,8 +77,8 @@ public class SmoothMouseLook : MonoBehaviour
 				this.rotationX += Input.GetAxis ("Joy Right X") * this.sensitivityX;
 				
 				this.rotationX = SmoothMouseLook.ClampAngle(this.rotationX, this.minimumX, this.maximumX);
-				Quaternion quaternion3 = Quaternion.AngleAxis(this.rotationX, Vector3.up);
-				base.transform.localRotation = this.originalRotation * quaternion3;
+				Quaternion xQuaternion = Quaternion.AngleAxis(this.rotationX, Vector3.up);
+				base.transform.localRotation = this.originalRotation * xQuaternion;
 			}
 			else
 			{
@@ -86,8 +86,8 @@ public class SmoothMouseLook : MonoBehaviour
 				this.rotationY += Input.GetAxis ("Joy Right Y") * this.sensitivityY;
 				
 				this.rotationY = SmoothMouseLook.ClampAngle(this.rotationY, this.minimumY, this.maximumY);
-				Quaternion quaternion4 = Quaternion.AngleAxis(-this.rotationY, Vector3.right);
-				base.transform.localRotation = this.originalRotation * quaternion4;
+				Quaternion yQuaternion = Quaternion.AngleAxis(-this.rotationY, Vector3.right);
+				base.transform.localRotation = this.originalRotation * yQuaternion;
 			}
 		}
 	}
