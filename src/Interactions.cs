@@ -1535,8 +1535,8 @@ public class Interactions : MonoBehaviour {
 			// plays at most once per wall because of playingSound.
 			hit.collider.gameObject.GetComponent<Rigidbody>().AddForce(transform.forward * 40); 
 			hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().brickTrigger();
-			var walkingSpeed = hit.collider.gameObject.GetComponent<Rigidbody>().velocity;
-			if(walkingSpeed.sqrMagnitude > 0.2f && !hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().playingSound)
+			var brickVelocity = hit.collider.gameObject.GetComponent<Rigidbody>().velocity;
+			if(brickVelocity.sqrMagnitude > 0.2f && !hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().playingSound)
 				{
 				hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().playingSound = true;
 				AudioSource.PlayClipAtPoint(hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().brickScrapeSound[Random.Range(0,hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().brickScrapeSound.Length)], hit.collider.gameObject.transform.position);
@@ -1783,8 +1783,8 @@ public class Interactions : MonoBehaviour {
 			hit.collider.gameObject.GetComponent<Rigidbody>().AddForce(transform.up * -40);
 			hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().brickTrigger();
 				
-			var walkingSpeed = hit.collider.gameObject.GetComponent<Rigidbody>().velocity;
-			if(walkingSpeed.sqrMagnitude > 0.2f && !hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().playingSound)
+			var brickVelocity = hit.collider.gameObject.GetComponent<Rigidbody>().velocity;
+			if(brickVelocity.sqrMagnitude > 0.2f && !hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().playingSound)
 				{
 				hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().playingSound = true;
 				AudioSource.PlayClipAtPoint(hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().brickScrapeSound[Random.Range(0,hit.collider.gameObject.transform.GetComponentInParent<BrickWall>().brickScrapeSound.Length)], hit.collider.gameObject.transform.position);
