@@ -8,8 +8,7 @@ public class SteamScript : MonoBehaviour
         // SteamFriends calls are only made once the Steam API has started.
         if (SteamManager.Initialized)
         {
-            string name = SteamFriends.GetPersonaName();
-            Debug.Log(name);
+            Debug.Log(SteamFriends.GetPersonaName());
         }
     }
 
