@@ -34,13 +34,13 @@ public class UnityAnalyticsIntegration : MonoBehaviour
 	{
 		
 		// send event EndGameStats
-		var e = "EndGameStats";
+		var eventName = "EndGameStats";
 		var eventData = new Dictionary<string, object> ();
 		// PlayerPrefs returns 0 for keys that were never set, so missing stats are reported as
 		// zero.
 		eventData.Add ("totalTime", PlayerPrefs.GetFloat ("totalTime"));	
 		eventData.Add ("Level", PlayerPrefs.GetInt ("Level"));			
-		// The stored key "highestSkulls" is sent under a different event name.
+		// The stored key "highestSkulls" is sent under a different key.
 		eventData.Add ("highestHellmodeSkulls", PlayerPrefs.GetInt ("highestSkulls"));
 		eventData.Add ("totalHellmodeSkulls", PlayerPrefs.GetInt ("totalSkulls"));
 		eventData.Add ("longestDungeonTime", PlayerPrefs.GetFloat ("longestDungeonTime"));
@@ -49,6 +49,6 @@ public class UnityAnalyticsIntegration : MonoBehaviour
 		eventData.Add ("totalContinues", PlayerPrefs.GetInt ("totalContinues"));
 		eventData.Add ("totalNewspaper", PlayerPrefs.GetInt ("totalNewspaper"));
 		eventData.Add ("totalFilm", PlayerPrefs.GetInt ("totalFilm"));
-		UnityAnalytics.CustomEvent (e, eventData);
+		UnityAnalytics.CustomEvent (eventName, eventData);
 	}
 }
