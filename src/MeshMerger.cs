@@ -60,7 +60,7 @@ public class MeshMerger : MonoBehaviour {
 		int curNormalSize=0;
 		int curUvSize=0;
 
-		int runningTriangleIndex =0;
+		int boneIndex =0;
 
 		foreach(var meshFilter in meshFilters)
 		{
@@ -71,13 +71,13 @@ public class MeshMerger : MonoBehaviour {
 				tris[curTri++] = tri+curVertSize;
 			}
 
-			bones[runningTriangleIndex]= meshFilter.transform;
-			bindPoses[runningTriangleIndex] = Matrix4x4.identity;
+			bones[boneIndex]= meshFilter.transform;
+			bindPoses[boneIndex] = Matrix4x4.identity;
 			
 			foreach(var vert in meshFilter.mesh.vertices)
 			{
 				weights[curVertSize].weight0 =1;
-				weights[curVertSize].boneIndex0 = runningTriangleIndex;
+				weights[curVertSize].boneIndex0 = boneIndex;
 				verts[curVertSize++] = vert;
 			}
 
@@ -91,8 +91,7 @@ public class MeshMerger : MonoBehaviour {
 				uv[curUvSize++] = uv0;
 			}
 
-			// Despite its name this counts source meshes, and serves as each bone's index.
-			runningTriangleIndex++;
+			boneIndex++;
 			
 			var mr = meshFilter.gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
 			if(mr)
