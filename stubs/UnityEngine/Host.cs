@@ -144,10 +144,10 @@ namespace UnityEngine {
 			try {
 				object r = m.Invoke(c, m.GetParameters().Length == 1 ? new[] { arg } : null);
 				if (r is IEnumerator && c is MonoBehaviour) StartRoutine((MonoBehaviour)c, (IEnumerator)r, null);
-			} catch (TargetInvocationException e) { Exception(e.InnerException); }
+			} catch (TargetInvocationException e) { PrintException(e.InnerException); }
 			return true;
 		}
-		internal static void Exception(Exception e) {
+		internal static void PrintException(Exception e) {
 			string where = (e.StackTrace ?? "").Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.Length > 0) ?? "";
 			Print(e.GetType().FullName + ": " + e.Message + "\n  " + where);
 		}
@@ -315,7 +315,7 @@ namespace UnityEngine {
 		static void Advance(Coroutine c) {
 			c.waitFor = null;
 			bool more;
-			try { more = c.routine.MoveNext(); } catch (Exception e) { Exception(e); more = false; }
+			try { more = c.routine.MoveNext(); } catch (Exception e) { PrintException(e); more = false; }
 			if (!more) { c.done = true; return; }
 			object y = c.routine.Current;
 			if (y is WaitForSeconds) c.waitFor = Time.time + ((WaitForSeconds)y).seconds - 0.0001f;
