@@ -53,7 +53,6 @@ namespace UnityEngine {
 			}
 		}
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-		internal bool Live { get { return !destroyed && enabled && gameObject.activeInHierarchy; } }
 	}
 	public class BoxCollider : Collider {
 		public Vector3 center, size = Vector3.one;
