@@ -2,7 +2,6 @@
 // Intro scene, runs frames and prints what the screen shows whenever that changes, follows the load
 // of scene 0 to the Title scene, runs the scripts there, prints what they loaded, and ends.
 using System;
-using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -31,9 +30,9 @@ static class Program {
 		while (Time.time < 20) {
 			Host.Step();
 			if (Application.loadedLevelName != "Intro") break;
-			string now = string.Join("\n", Host.Drawn);
-			if (Regex.Replace(now, " alpha=[0-9.]+", "") == shown) continue;
-			shown = Regex.Replace(now, " alpha=[0-9.]+", "");
+			string now = Regex.Replace(string.Join("\n", Host.Drawn), " alpha=[0-9.]+", "");
+			if (now == shown) continue;
+			shown = now;
 			Console.WriteLine(string.Format("[{0,5:0.00} s] screen:", Time.time) + (Host.Drawn.Count == 0 ? " (nothing)" : ""));
 			foreach (string line in Host.Drawn) Console.WriteLine("    " + line);
 		}
